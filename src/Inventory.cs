@@ -197,7 +197,7 @@ public class Inventory : MonoBehaviour {
 		GetComponent<NetworkView>().RPC("WritePlayerItemAdd", RPCMode.Server, connecter.playerCtrl.playerName, itemlist);
 	}
 	
-	private static string userDataPath(string name){
+	public static string userDataPath(string name){
 		string baseDir = Path.GetFullPath("Userdata").TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar)
 			+ Path.DirectorySeparatorChar;
 		string full = Path.GetFullPath(Path.Combine("Userdata", name + ".txt"));
