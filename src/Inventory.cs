@@ -143,7 +143,11 @@ public class Inventory : MonoBehaviour {
 		values = aLine[9].Split('=');
 		string spec = values[1];
 		
-		GetComponent<NetworkView>().RPC("RecieveAddEquippableItem", RPCMode.All, whatDo, plname, id, Id, name, equipped, slot, statHealth, statDamage, statMovementspeed, statCooldowns, statStability, spec);
+		int statMana = System.Convert.ToInt32(aLine[10].Split('=')[1]);
+		int statManaregen = System.Convert.ToInt32(aLine[11].Split('=')[1]);
+		string desc = connecter.itemCtrl.getBasicItem(Id).description;
+		
+		GetComponent<NetworkView>().RPC("RecieveAddEquippableItem", RPCMode.All, whatDo, plname, id, Id, name, equipped, slot, statHealth, statDamage, statMovementspeed, statCooldowns, statStability, statMana, statManaregen, spec, desc);
 	}
 	
 	[RPC]
@@ -211,6 +215,7 @@ public class Inventory : MonoBehaviour {
 	public void WritePlayerItemAdd(string name, string list){
 		string[] aLine = System.IO.File.ReadAllLines(userDataPath(name));
 		aLine[30] = string.Empty+list;
+		System.IO.File.WriteAllLines(userDataPath(name), aLine);
 	}
 	
 	public bool isBook(int id){
@@ -885,13 +890,17 @@ public class Inventory : MonoBehaviour {
 				item.currentlyEquipped = true;
 			}
 		}
-		GetComponent<NetworkView>().RPC("updateGear", RPCMode.All);
+		GetComponent<NetworkView>().RPC("updateGear", RPCMode.All,
+			playerCtrl.playerName, eq_head.itemtypeID, eq_body.itemtypeID, eq_legs.itemtypeID, eq_feet.itemtypeID, eq_amulet.itemtypeID);
 	}
 	
 	[RPC]
 	public void writeEquippedItems(string name, int headeq, int bodyeq, int legseq){
 		string[] aLine = System.IO.File.ReadAllLines(userDataPath(name));
-		aLine[23] = "First time=false";
+		aLine[6] = "Legs=" + legseq;
+		aLine[7] = "Body=" + bodyeq;
+		aLine[9] = "Head=" + headeq;
+		System.IO.File.WriteAllLines(userDataPath(name), aLine);
 	}
 	
 	public void equipItem(Item item){

@@ -188,7 +188,7 @@ public class ItemController : MonoBehaviour {
 		return null;
 	}
 	
-	private BasicItem getBasicItem(int id){
+	public BasicItem getBasicItem(int id){
 		foreach (BasicItem x in items){
 			if(x.itemID==id){
 				return x;
@@ -239,8 +239,12 @@ public class ItemController : MonoBehaviour {
 		Debug.Log ("writing :D");
 		string[] lines;
 		lines = System.IO.File.ReadAllLines("Items/#.txt");
-		// This changes only the array in memory. Nothing here writes the file back.
 		lines[0] = "" + idCounter;
+		System.IO.File.WriteAllLines("Items/#.txt", lines);
+		System.IO.File.WriteAllLines("Items/" + idCounter + ".txt", new string[] {
+			"Typeid=" + id, "Name=" + name, "Health=" + health, "Damage=" + damage, "Movementspeed=" + movement,
+			"Cooldowns=" + cd, "Stability=" + stability, "Equippable=" + eq, "Slot=" + slot, "Specials=" + spec,
+			"Mana=" + mana, "Manaregen=" + manaregen });
         GetComponent<NetworkView>().RPC("updateIdCounterFromServer", RPCMode.Server);
 	}
 	

@@ -353,9 +353,10 @@ public class Player : MonoBehaviour
 			inventory.eq_head = it_head;
 			inventory.eq_head.currentlyEquipped = true;
 			
-			inventory.GetComponent<NetworkView>().RPC("updateGear",RPCMode.All);
+			inventory.GetComponent<NetworkView>().RPC("updateGear",RPCMode.All,
+				playerName, inventory.eq_head.itemtypeID, inventory.eq_body.itemtypeID, inventory.eq_legs.itemtypeID, inventory.eq_feet.itemtypeID, inventory.eq_amulet.itemtypeID);
 			
-			GetComponent<NetworkView>().RPC("WriteFirstTime",RPCMode.Server,playerName);
+			GetComponent<NetworkView>().RPC("writeFirstTime",RPCMode.Server,playerName);
 			
 		}
 		
@@ -398,7 +399,35 @@ public class Player : MonoBehaviour
 		
 		string[] fileinfo = System.IO.File.ReadAllLines(userFile);
 		fileinfo[23] = "First time=false";
-
+		System.IO.File.WriteAllLines(userFile, fileinfo);
+	}
+	
+	[RPC]
+	public void writeStats(string name, int health, int damagestat, int stabilitystat, int defencestat, int cooldownsstat, int movementspeedstat)
+	{
+		string userFile = Inventory.userDataPath(name);
+		string[] fileinfo = System.IO.File.ReadAllLines(userFile);
+		fileinfo[15] = "Health=" + health;
+		fileinfo[16] = "Damage=" + damagestat;
+		fileinfo[17] = "Movementspeed=" + movementspeedstat;
+		fileinfo[18] = "Stability=" + stabilitystat;
+		fileinfo[19] = "Cooldowns=" + cooldownsstat;
+		fileinfo[20] = "Defence=" + defencestat;
+		System.IO.File.WriteAllLines(userFile, fileinfo);
+	}
+	
+	[RPC]
+	public void writeLevels(string name, int furyl, int furyx, int protectionl, int protectionx, int assistancel, int assistancex)
+	{
+		string userFile = Inventory.userDataPath(name);
+		string[] fileinfo = System.IO.File.ReadAllLines(userFile);
+		fileinfo[21] = "Furylevel=" + furyl;
+		fileinfo[22] = "Furyxp=" + furyx;
+		fileinfo[24] = "Protectionlevel=" + protectionl;
+		fileinfo[25] = "Protectionxp=" + protectionx;
+		fileinfo[26] = "Assistancelevel=" + assistancel;
+		fileinfo[27] = "Assistancexp=" + assistancex;
+		System.IO.File.WriteAllLines(userFile, fileinfo);
 	}
 	
 	[RPC]

@@ -396,12 +396,12 @@ namespace UnityEngine
 	{
 		static IEnumerable<FieldInfo> Fields(Type t)
 		{
-			return t.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsInitOnly && !f.IsNotSerialized);
+			return t.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0);
 		}
 
 		static bool IsUserSerializable(Type t)
 		{
-			return t.IsClass && t.IsSerializable && t.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(t);
+			return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(t);
 		}
 
 		static bool IsList(Type t)

@@ -37,6 +37,38 @@ public sealed class Play : IDisposable
 		Do("focus Name", "type " + name, "focus Password", "type " + password, "click Log in", "frames 2");
 	}
 
+	// Walks sideways (D or A) until the player stands at the scene's station k.
+	public void WalkTo(int station)
+	{
+		float dx = Scene.Station(station).x - Player.transform.position.x;
+		string key = dx > 0 ? "D" : "A";
+		Do("hold " + key, "frames " + (int)Math.Round(Math.Abs(dx) / (5f * Time.deltaTime)), "release " + key, "frames 1");
+	}
+
+	public void Chat(string message)
+	{
+		Do("press Return", "type " + message, "press Return");
+	}
+
+	// Clicks the middle of the first drawn control of that kind whose rectangle starts at (x, y).
+	public void ClickControl(string kind, float x, float y)
+	{
+		foreach (GuiRecord r in Engine.Drawn)
+			if (r.kind == kind && Math.Abs(r.rect.x - x) < 0.5f && Math.Abs(r.rect.y - y) < 0.5f)
+			{
+				Do("clickat " + (r.rect.x + r.rect.width / 2) + " " + (r.rect.y + r.rect.height / 2));
+				return;
+			}
+		throw new InvalidOperationException(kind + " at " + x + "," + y + " is not drawn");
+	}
+
+	public bool Shows(string text)
+	{
+		foreach (GuiRecord r in Engine.Drawn)
+			if (r.text.Contains(text)) return true;
+		return false;
+	}
+
 	public string AccountLine(string name, int line)
 	{
 		return File.ReadAllLines(Path.Combine(Host.WorkingFolder, "Userdata", name + ".txt"))[line];
