@@ -318,7 +318,12 @@ public class BattleSetup : MonoBehaviour {
 		if (battleInAction) {
 			if (Input.GetKeyDown("y")) {
 				
-				GetComponent<NetworkView>().RPC("endBattle", RPCMode.All);
+				foreach (GameObject g in GameObject.FindGameObjectsWithTag("Player")) {
+					Player player = (Player)g.GetComponent(typeof(Player));
+					if (playerNames.Contains(player.playerName)) {
+						player.GetComponent<NetworkView>().RPC("endBattle", RPCMode.All, player.playerName, "defeat");
+					}
+				}
 
 			}
 		}

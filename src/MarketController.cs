@@ -530,6 +530,7 @@ public class MarketController : MonoBehaviour {
 		foreach (string file in offers) { 
 			if (file.StartsWith("0-"+id+"-"+amount+"-"+price+"-"+name)) {
 				offers[linenumb] = "-";
+				File.WriteAllLines("Market/Offers.txt", offers);
 				success = true;
 				Debug.Log("found the line, searching for "+buyer);
 				GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
@@ -577,6 +578,7 @@ public class MarketController : MonoBehaviour {
 		idCounter = Convert.ToInt32(files[0]);
 		files[0] = string.Empty+(idCounter+1);
 		files[idCounter+1] = "0-"+id+"-"+amount+"-"+price+"-"+name+"-"+itemname+"-"+typeid;
+		File.WriteAllLines("Market/Offers.txt", files);
 	}
 	
 	/**

@@ -16,6 +16,7 @@ connecter = (Connecter)GameObject.Find("Connecter").GetComponent(typeof(Connecte
 startPos = transform.position;
 	}
 	
+	[RPC]
 	public void Destroy () {
 	// XP and challenge counts are granted only while vasemateactive; the break effect and pieces
 	// happen either way.
