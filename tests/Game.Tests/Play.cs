@@ -45,9 +45,30 @@ public sealed class Play : IDisposable
 		Do("hold " + key, "frames " + (int)Math.Round(Math.Abs(dx) / (5f * Time.deltaTime)), "release " + key, "frames 1");
 	}
 
+	// Looks at what stands at the station, presses E and picks the first option.
+	public void Talk()
+	{
+		Do("frames 1", "press E", "frames 1", "clickat " + (UnityEngine.Screen.width / 2 + 59) + " " + (UnityEngine.Screen.height / 2 + 11));
+	}
+
+	// Holds Alt, opens the spell picker of a bar slot (1-5) and picks a learned spell.
+	public void SetSlot(int slot, int spell)
+	{
+		int x = UnityEngine.Screen.width / 2 - 257 + 50 + 61 * (slot - 1);
+		int extra = spell > 15 ? 3 : spell > 10 ? 2 : spell > 5 ? 1 : 0;
+		int y = UnityEngine.Screen.height - 85 - 61 + 15 - 61 * spell + extra * 305;
+		Do("hold LeftAlt", "clickat " + (x + 28) + " " + (UnityEngine.Screen.height - 70 + 28),
+			"clickat " + (x + extra * 61 + 28) + " " + (y + 28), "release LeftAlt");
+	}
+
+	public void Cast()
+	{
+		Do("mousedown 0", "mouseup 0");
+	}
+
 	public void Chat(string message)
 	{
-		Do("press Return", "type " + message, "press Return");
+		Do("press Return", "type " + message, "press Return", "frames 1");
 	}
 
 	// Clicks the middle of the first drawn control of that kind whose rectangle starts at (x, y).
