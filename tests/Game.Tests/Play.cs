@@ -37,12 +37,17 @@ public sealed class Play : IDisposable
 		Do("focus Name", "type " + name, "focus Password", "type " + password, "click Log in", "frames 2");
 	}
 
-	// Walks sideways (D or A) until the player stands at the scene's station k.
+	// Walks (W or S, then D or A) until the player stands at the scene's station k.
 	public void WalkTo(int station)
 	{
-		float dx = Scene.Station(station).x - Player.transform.position.x;
-		string key = dx > 0 ? "D" : "A";
-		Do("hold " + key, "frames " + (int)Math.Round(Math.Abs(dx) / (5f * Time.deltaTime)), "release " + key, "frames 1");
+		Walk(Scene.Station(station).z - Player.transform.position.z, "W", "S");
+		Walk(Scene.Station(station).x - Player.transform.position.x, "D", "A");
+	}
+
+	void Walk(float distance, string ahead, string back)
+	{
+		string key = distance > 0 ? ahead : back;
+		Do("hold " + key, "frames " + (int)Math.Round(Math.Abs(distance) / (5f * Time.deltaTime)), "release " + key, "frames 1");
 	}
 
 	// Looks at what stands at the station, presses E and picks the first option.
