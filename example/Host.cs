@@ -10,6 +10,7 @@ public class Host
 {
 	readonly TextWriter output;
 	readonly Dictionary<string, int> repeats = new Dictionary<string, int>();
+	Player peer;
 
 	public string WorkingFolder { get; private set; }
 
@@ -119,6 +120,24 @@ public class Host
 				break;
 			case "type":
 				Engine.Type(Rest(w, 1), null);
+				Engine.Frame();
+				break;
+			case "peer":
+				// A second player, owned by another peer; its game sends its name.
+				NetworkManager manager = (NetworkManager)GameObject.Find("NetworkManager").GetComponent(typeof(NetworkManager));
+				peer = (Player)Engine.InstantiateRemote(manager.playerPrefab, Scene.Spawn, Quaternion.identity).GetComponent(typeof(Player));
+				peer.GetComponent<NetworkView>().RPC("updatePlayerInfo", RPCMode.All, w[1], 1);
+				Engine.Frame();
+				break;
+			case "peerqueue":
+				// What the second player's game does when it casts at the portal.
+				((BattleSetup)GameObject.Find("portal").GetComponent(typeof(BattleSetup))).addPlayerToQueue(peer.playerName);
+				Engine.Frame();
+				break;
+			case "peerdie":
+				// What the second player's game sends when its health reaches 0.
+				peer.GetComponent<NetworkView>().RPC("deathInBattle", RPCMode.All);
+				peer.battleCtrl.GetComponent<NetworkView>().RPC("checkDeadPlayers", RPCMode.All);
 				Engine.Frame();
 				break;
 			case "screen":
