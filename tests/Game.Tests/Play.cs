@@ -66,9 +66,10 @@ public sealed class Play : IDisposable
 			"clickat " + (x + extra * 61 + 28) + " " + (y + 28), "release LeftAlt");
 	}
 
+	// Left click with the mouse in the middle of the screen, where a locked cursor stays.
 	public void Cast()
 	{
-		Do("mousedown 0", "mouseup 0");
+		Do("mouse " + UnityEngine.Screen.width / 2 + " " + UnityEngine.Screen.height / 2, "mousedown 0", "mouseup 0");
 	}
 
 	public void Chat(string message)
