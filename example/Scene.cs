@@ -113,7 +113,7 @@ public static class Scene
 		menu.menuicons = Textures("menuicon", 6);
 		menu.skillIcons = Textures("skillicon", 3);
 		menu.maps = Textures("map", 1);
-		menu.mapIcons = Textures("mapicon", 1);
+		menu.mapIcons = Textures("minimapicon", 1);
 		menu.minimapFrame = Tex("minimapframe");
 		menu.buttonIcon = Tex("menubutton");
 		menu.buttonIconPressed = Tex("menubuttonpressed");

@@ -630,7 +630,7 @@ public class Menucontroller : MonoBehaviour {
 
 			// Dragging stores the grab offset on press. While the button is held the map follows
 			// the mouse by that offset.
-			if(Input.GetMouseButtonDown(0))mapStartPos = Event.current.mousePosition + mapPos;
+			if(Input.GetMouseButtonDown(0))mapStartPos = Event.current.mousePosition - mapPos;
 			if(Input.GetMouseButton(0))
 				mapPos = -new Vector2(mapStartPos.x-Event.current.mousePosition.x,mapStartPos.y-Event.current.mousePosition.y);
 		}
