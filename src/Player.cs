@@ -405,28 +405,29 @@ public class Player : MonoBehaviour
 	[RPC]
 	public void writeStats(string name, int health, int damagestat, int stabilitystat, int defencestat, int cooldownsstat, int movementspeedstat)
 	{
-		string userFile = Inventory.userDataPath(name);
-		string[] fileinfo = System.IO.File.ReadAllLines(userFile);
-		fileinfo[15] = "Health=" + health;
-		fileinfo[16] = "Damage=" + damagestat;
-		fileinfo[17] = "Movementspeed=" + movementspeedstat;
-		fileinfo[18] = "Stability=" + stabilitystat;
-		fileinfo[19] = "Cooldowns=" + cooldownsstat;
-		fileinfo[20] = "Defence=" + defencestat;
-		System.IO.File.WriteAllLines(userFile, fileinfo);
+		writeAccountLines(name, new int[] {15, 16, 17, 18, 19, 20}, "Health=" + health, "Damage=" + damagestat,
+			"Movementspeed=" + movementspeedstat, "Stability=" + stabilitystat, "Cooldowns=" + cooldownsstat, "Defence=" + defencestat);
 	}
 	
 	[RPC]
 	public void writeLevels(string name, int furyl, int furyx, int protectionl, int protectionx, int assistancel, int assistancex)
 	{
+		writeAccountLines(name, new int[] {21, 22, 24, 25, 26, 27}, "Furylevel=" + furyl, "Furyxp=" + furyx,
+			"Protectionlevel=" + protectionl, "Protectionxp=" + protectionx, "Assistancelevel=" + assistancel, "Assistancexp=" + assistancex);
+	}
+	
+	[RPC]
+	public void writeLearnedSpells(string list, string name)
+	{
+		writeAccountLines(name, new int[] {10}, "Spells=" + list);
+	}
+	
+	void writeAccountLines(string name, int[] lines, params string[] values)
+	{
 		string userFile = Inventory.userDataPath(name);
 		string[] fileinfo = System.IO.File.ReadAllLines(userFile);
-		fileinfo[21] = "Furylevel=" + furyl;
-		fileinfo[22] = "Furyxp=" + furyx;
-		fileinfo[24] = "Protectionlevel=" + protectionl;
-		fileinfo[25] = "Protectionxp=" + protectionx;
-		fileinfo[26] = "Assistancelevel=" + assistancel;
-		fileinfo[27] = "Assistancexp=" + assistancex;
+		for(int i = 0; i < lines.Length; i++)
+			fileinfo[lines[i]] = values[i];
 		System.IO.File.WriteAllLines(userFile, fileinfo);
 	}
 	

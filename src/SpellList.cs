@@ -134,14 +134,6 @@ for (int i = 0; i < learnedSpells.Length; i++)
 	GetComponent<NetworkView>().RPC("writeLearnedSpells", RPCMode.Server, s, connecter.playerCtrl.playerName);
 }
 
-[RPC]
-public void writeLearnedSpells(string list, string name){
-string userFile = Inventory.userDataPath(name);
-string[] lines = System.IO.File.ReadAllLines(userFile);
-lines[10] = "Spells=" + list;
-System.IO.File.WriteAllLines(userFile, lines);
-}
-
 /// <summary>
 /// XP total needed to pass the current level: 150 * 1.25^level, rounded. Level 0 needs 150, level 1
 /// needs 188 (187.5 rounded), level 2 needs 234. An unknown school gives 0.
