@@ -8,7 +8,17 @@ public static class Program
 		Host host = new Host(Console.Out);
 		Console.WriteLine("Working folder: " + host.WorkingFolder);
 		string line;
-		while ((line = Console.ReadLine()) != null) host.Run(line);
+		while ((line = Console.ReadLine()) != null)
+		{
+			try
+			{
+				host.Run(line);
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				Console.WriteLine("bad command: " + line);
+			}
+		}
 		host.PrintRepeatedErrors();
 	}
 }
