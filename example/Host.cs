@@ -15,18 +15,10 @@ public class Host
 	public string WorkingFolder { get; private set; }
 
 	// Copies the shipped data to a new folder, makes it the working folder and builds the scene.
-	public Host(TextWriter output)
-	{
-		this.output = output;
-		WorkingFolder = Path.Combine(Path.GetTempPath(), "wizard-game-" + Guid.NewGuid().ToString("N"));
-		CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), WorkingFolder);
-		Directory.SetCurrentDirectory(WorkingFolder);
-		Engine.Reset();
-		Engine.ErrorPrinter = PrintError;
-		Scene.Build();
-	}
+	public Host(TextWriter output) : this(output, FreshCopy()) { }
 
-	// Keeps the working folder of an earlier host, for a second session on the same data.
+	// Builds the scene on a working folder, such as that of an earlier host, for a second session
+	// on the same data.
 	public Host(TextWriter output, string workingFolder)
 	{
 		this.output = output;
@@ -35,6 +27,13 @@ public class Host
 		Engine.Reset();
 		Engine.ErrorPrinter = PrintError;
 		Scene.Build();
+	}
+
+	static string FreshCopy()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "wizard-game-" + Guid.NewGuid().ToString("N"));
+		CopyFolder(Path.Combine(AppContext.BaseDirectory, "data"), folder);
+		return folder;
 	}
 
 	static void CopyFolder(string from, string to)
