@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: objects, components, behaviours and the transform hierarchy.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -192,13 +191,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition = Vector3.zero;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
 
 		public Transform parent
 		{
@@ -216,11 +214,6 @@ namespace UnityEngine
 			position = pos;
 			rotation = rot;
 		}
-
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
 
 		public Vector3 position
 		{
@@ -242,7 +235,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void LookAt(Vector3 worldPosition)
 		{

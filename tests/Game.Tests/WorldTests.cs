@@ -126,7 +126,8 @@ public class WorldTests
 			tag.updateText("Wizard");
 			Assert.False(tag.admintags.activeSelf);
 			Vector3 toCamera = play.Player.cameraCtrl.transform.position - tag.transform.position;
-			Assert.True(Vector3.Dot(tag.transform.forward, toCamera) < 0);
+			Vector3 facing = tag.transform.forward;
+			Assert.True(facing.x * toCamera.x + facing.y * toCamera.y + facing.z * toCamera.z < 0);
 		}
 	}
 }
