@@ -326,6 +326,20 @@ namespace UnityEngine
 			}
 		}
 
+		static readonly Dictionary<Type, MethodInfo[]> rpcMethods = new Dictionary<Type, MethodInfo[]>();
+
+		static MethodInfo[] RpcMethods(Type type)
+		{
+			MethodInfo[] found;
+			if (!rpcMethods.TryGetValue(type, out found))
+			{
+				found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.Where(m => m.IsDefined(typeof(RPC), true)).ToArray();
+				rpcMethods[type] = found;
+			}
+			return found;
+		}
+
 		internal static void SendRpc(NetworkView view, string name, RPCMode mode, object[] args)
 		{
 			GameObject g = view.gameObject;
@@ -337,9 +351,9 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Component c in g.components.ToArray())
 			{
-				foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				foreach (MethodInfo m in RpcMethods(c.GetType()))
 				{
-					if (m.Name != name || !m.IsDefined(typeof(RPC), true)) continue;
+					if (m.Name != name) continue;
 					found = true;
 					ParameterInfo[] ps = m.GetParameters();
 					bool fits = ps.Length == args.Length;
