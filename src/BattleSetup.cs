@@ -324,6 +324,7 @@ public class BattleSetup : MonoBehaviour {
 						player.GetComponent<NetworkView>().RPC("endBattle", RPCMode.All, player.playerName, "defeat");
 					}
 				}
+				GetComponent<NetworkView>().RPC("reset", RPCMode.All, battleID);
 
 			}
 		}

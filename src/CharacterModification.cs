@@ -132,6 +132,7 @@ public class CharacterModification : MonoBehaviour {
     [RPC]
     void updatePlayerSkinColor(string name, float r, float g, float b)
     {
+        skinColor = new Color(r, g, b);
         foreach (GameObject bodypart in connecter.playerCtrl.bodyParts)
         {
             bodypart.GetComponent<Renderer>().material.color = new Color(r, g, b);
@@ -141,6 +142,7 @@ public class CharacterModification : MonoBehaviour {
     [RPC]
     void updatePlayerHairColor(string name, float r, float g, float b)
     {
+        hairColor = new Color(r, g, b);
         foreach (GameObject hairstyle in hairstyles)
         {
             hairstyle.GetComponent<Renderer>().material.color = new Color(r, g, b);
@@ -184,6 +186,7 @@ public class CharacterModification : MonoBehaviour {
     [RPC]
     public void updatePlayerBeard(string name, int style)
     {
+        beardStyle = style;
         if (style != 0)
         {
             int i = 1;

@@ -601,6 +601,7 @@ public class Inventory : MonoBehaviour {
 							}
 						} else {
 							//show dropdown menu
+							infoItem = item;
 							showDropdown = true;
 							showingScroll = true;
 							GUI.EndScrollView();
@@ -880,14 +881,17 @@ public class Inventory : MonoBehaviour {
 			if(item.itemID == head){
 				eq_head = item;
 				item.currentlyEquipped = true;
+				addStats(item);
 			}
 			else if(item.itemID == body){
 				eq_body = item;
 				item.currentlyEquipped = true;
+				addStats(item);
 			}
 			else if(item.itemID == legs){
 				eq_legs = item;
 				item.currentlyEquipped = true;
+				addStats(item);
 			}
 		}
 		GetComponent<NetworkView>().RPC("updateGear", RPCMode.All,

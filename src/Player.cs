@@ -341,22 +341,27 @@ public class Player : MonoBehaviour
 			inventory.items.Add(it_legs);
 			inventory.eq_legs = it_legs;
 			inventory.eq_legs.currentlyEquipped = true;
+			inventory.addStats(it_legs);
 			
 			Item it_body = connecter.itemCtrl.createItem(6);
 			inventory.items.Add(it_body);
 			inventory.eq_body = it_body;
 			inventory.eq_body.currentlyEquipped = true;
+			inventory.addStats(it_body);
 			
 			
 			Item it_head = connecter.itemCtrl.createItem(3);
 			inventory.items.Add(it_head);
 			inventory.eq_head = it_head;
 			inventory.eq_head.currentlyEquipped = true;
+			inventory.addStats(it_head);
 			
 			inventory.GetComponent<NetworkView>().RPC("updateGear",RPCMode.All,
 				playerName, inventory.eq_head.itemtypeID, inventory.eq_body.itemtypeID, inventory.eq_legs.itemtypeID, inventory.eq_feet.itemtypeID, inventory.eq_amulet.itemtypeID);
 			
 			GetComponent<NetworkView>().RPC("writeFirstTime",RPCMode.Server,playerName);
+			inventory.prepareWritingItems();
+			inventory.GetComponent<NetworkView>().RPC("writeEquippedItems", RPCMode.Server, playerName, inventory.eq_head.itemID, inventory.eq_body.itemID, inventory.eq_legs.itemID);
 			
 		}
 		

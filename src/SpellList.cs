@@ -354,8 +354,7 @@ icon = new Rect(57, 350, 56, 56);
 
 GUI.DrawTexture(icon, spellIcons[12]);
 if(icon.Contains(Event.current.mousePosition)){		
-// Passes id 3, so the cooldown shown is spell 3's, not spell 12's.
-setTipInfo("Self heal", "hp gainz :Dd", 3);
+setTipInfo("Self heal", "hp gainz :Dd", 12);
 }
 
 if(!learnedSpells[12])GUI.Box(icon, "", skin.GetStyle("Unlearnedspell"));else GUI.Box(icon, "", skin.GetStyle("Learnedspellframe"));

@@ -87,10 +87,16 @@ public class BattleTests
 		using (Play play = new Play())
 		{
 			Queue(play);
-			play.Do("peer Rival", "peerqueue", "frames 1", "press y");
+			play.Do("peer Rival", "peerqueue", "frames 1011", "press y");
 			Assert.Equal(5f, play.Player.endbattletimerdefeat, 1);
 			play.Do("frames 260");
 			Assert.True(play.Shows("Defeat"));
+			play.Do("click Continue");
+			play.WalkTo(9);
+			play.Cast();
+			play.Do("frames 1");
+			Assert.True(play.Shows("Joined queue for battle. ID:1"));
+			Assert.Equal(new[] { "Wizard" }, Portal.playerNames.ToArray());
 		}
 	}
 

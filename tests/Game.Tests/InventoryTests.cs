@@ -15,6 +15,7 @@ public class InventoryTests
 		{
 			play.LogIn("Wizard", "magic");
 			Inventory inventory = play.Player.inventory;
+			int worn = inventory.items.Sum(i => i.itemStatHealth);
 			play.Chat("<item 17");
 			Item ring = inventory.items[3];
 			play.Do("press R", "clickat " + Slot(3));
@@ -23,13 +24,13 @@ public class InventoryTests
 			play.Do("clickat " + Slot(3));
 			Assert.Same(ring, inventory.eq_ring);
 			Assert.True(ring.currentlyEquipped);
-			Assert.Equal(ring.itemStatHealth, play.Player.healthBonus);
+			Assert.Equal(worn + ring.itemStatHealth, play.Player.healthBonus);
 			Assert.False(inventory.bodyparts[2].activeSelf);
 			Assert.True(inventory.bodyparts[3].activeSelf);
 			play.Do("clickat 124 437");
 			Assert.Equal(0, inventory.eq_ring.itemtypeID);
 			Assert.False(ring.currentlyEquipped);
-			Assert.Equal(0, play.Player.healthBonus);
+			Assert.Equal(worn, play.Player.healthBonus);
 		}
 	}
 
@@ -63,7 +64,7 @@ public class InventoryTests
 			play.Do("press R", "clickat " + Slot(0), "frames 30");
 			play.Do("clickat 495 275", "frames 1");
 			Assert.True(play.Shows("Cannot destroy an equipped item!"));
-			play.Do("click Okay", "clickat " + Slot(3), "frames 30", "rclickat " + Slot(3), "frames 1");
+			play.Do("click Okay", "rclickat " + Slot(3), "frames 1");
 			Assert.True(inventory.showDropdown);
 			play.Do("clickat " + (455 + 3 * 64 + 27 + 10) + " " + (350 + 27 + 30), "frames 1");
 			Assert.True(play.Shows("Destroy 1 Branch? This action cannot be undone"));

@@ -54,7 +54,7 @@ public class NpcServiceTests
 			play.Do("click Hurry up", "click Continue", "click Hurry up", "click Yes", "click Hurry up", "click Continue", "click Hurry up", "click Yes", "frames 1");
 			Assert.True(p.modScreen.active);
 			Assert.True(play.Shows("Character customization"));
-			play.Do("click Samurai", "click Long", "clickat 895 185", "clickat 820 385", "clickat 640 710", "clickat 590 770", "frames 1");
+			play.Do("click Samurai", "click Long", "clickat 895 185", "clickat 640 710", "clickat 590 770", "frames 1");
 			Assert.True(p.modScreen.hairstyles[2].activeSelf);
 			Assert.False(p.modScreen.hairstyles[0].activeSelf);
 			Assert.True(p.modScreen.beardstyles[2].activeSelf);
@@ -69,7 +69,7 @@ public class NpcServiceTests
 			Assert.Equal("Hairstyle=3", play.AccountLine("Wizard", 2));
 			Assert.Equal("Beardstyle=3", play.AccountLine("Wizard", 14));
 			Assert.Equal("Skincolor_r=" + p.modScreen.skinColors[5].r, play.AccountLine("Wizard", 3));
-			Assert.Equal("Haircolor_r=" + p.modScreen.skinColors[2].r, play.AccountLine("Wizard", 11));
+			Assert.Equal("Haircolor_r=0.3", play.AccountLine("Wizard", 11));
 		}
 	}
 

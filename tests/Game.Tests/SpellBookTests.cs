@@ -1,4 +1,5 @@
 // Jobs 8 and 11: the spell book, XP, the focus and the stats window.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,9 @@ public class SpellBookTests
 			play.Do("mouse 530 340", "frames 1");
 			Assert.True(play.Shows("Fire blast"));
 			Assert.True(play.Shows(" 0.5s"));
+			play.Do("click Spells of\nProtection", "mouse 530 500", "frames 1");
+			Assert.True(play.Shows("Self heal"));
+			Assert.True(play.Shows(" 4s"));
 		}
 	}
 
@@ -90,7 +94,8 @@ public class SpellBookTests
 			play.Do("click Okay", "press R", "clickat 870 242");
 			Assert.True(play.Shows("Characteristics - Wizard Lv 1"));
 			Assert.True(play.Shows("Knowledge of Fury <color=#00ff00ff>2</color>"));
-			Assert.True(play.Shows("Health 100<color=#00ff00ff> + 0</color>"));
+			int worn = play.Player.inventory.items.Sum(i => i.itemStatHealth);
+			Assert.True(play.Shows("Health 100<color=#00ff00ff> + " + worn + "</color>"));
 			Assert.True(play.Shows("Assistance 50%"));
 		}
 	}

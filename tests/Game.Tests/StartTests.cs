@@ -44,6 +44,10 @@ public class StartTests
 			Assert.Equal(6, p.inventory.eq_body.itemtypeID);
 			Assert.Equal(3, p.inventory.eq_head.itemtypeID);
 			Assert.Equal("First time=false", play.AccountLine("Wizard", 23));
+			Assert.Equal("2,4,6", play.AccountLine("Wizard", 30));
+			Assert.Equal("Legs=2", play.AccountLine("Wizard", 6));
+			Assert.Equal("Body=4", play.AccountLine("Wizard", 7));
+			Assert.Equal("Head=6", play.AccountLine("Wizard", 9));
 			Assert.False(GameObject.Find("Menucamera").GetComponent<Camera>().enabled);
 			Assert.False(play.Shows("Log in"));
 			Assert.DoesNotContain(Engine.Errors, e => e.Contains("RPC"));
@@ -94,6 +98,7 @@ public class StartTests
 				Assert.Equal(skirt.itemStatMana, loaded.itemStatMana);
 				Assert.Equal(skirt.description, loaded.description);
 				Assert.Same(loaded, again.inventory.eq_legs);
+				Assert.Equal(again.inventory.eq_head.itemStatHealth + again.inventory.eq_body.itemStatHealth + loaded.itemStatHealth, again.healthBonus);
 				Assert.Equal(p.inventory.eq_head.itemID, again.inventory.eq_head.itemID);
 				Assert.Equal(p.inventory.eq_body.itemID, again.inventory.eq_body.itemID);
 				Assert.Equal(2, again.spellList.furyLevel);
