@@ -122,11 +122,12 @@ public class Host
 				Engine.Frame();
 				break;
 			case "peer":
-				// A second player, owned by another peer; its game sends its name.
+				// A second player, owned by another peer; its game sends its name and its name tag's text.
 				NetworkManager manager = (NetworkManager)GameObject.Find("NetworkManager").GetComponent(typeof(NetworkManager));
 				peer = (Player)Engine.InstantiateRemote(manager.playerPrefab, Scene.Spawn, Quaternion.identity).GetComponent(typeof(Player));
 				peer.GetComponent<NetworkView>().RPC("updatePlayerInfo", RPCMode.All, w[1], 1);
 				Engine.Frame();
+				peer.tagCtrl.GetComponent<NetworkView>().RPC("updateText", RPCMode.All, w[1]);
 				break;
 			case "peerqueue":
 				// What the second player's game does when it casts at the portal.

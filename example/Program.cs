@@ -1,11 +1,12 @@
-// Starts the game on the example host and runs the commands read from standard input.
+// Starts the game on the example host and runs the commands read from standard input. An optional
+// argument names the working folder of an earlier run, to play on what that run saved.
 using System;
 
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
-		Host host = new Host(Console.Out);
+		Host host = args.Length > 0 ? new Host(Console.Out, args[0]) : new Host(Console.Out);
 		Console.WriteLine("Working folder: " + host.WorkingFolder);
 		string line;
 		while ((line = Console.ReadLine()) != null)

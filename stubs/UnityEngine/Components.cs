@@ -103,7 +103,7 @@ namespace UnityEngine
 			if (axis == 0) normal = new Vector3(side, 0, 0);
 			if (axis == 1) normal = new Vector3(0, side, 0);
 			if (axis == 2) normal = new Vector3(0, 0, side);
-			return true;
+			return axis >= 0; // a ray that starts inside the box does not hit it
 		}
 	}
 
