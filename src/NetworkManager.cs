@@ -2,8 +2,8 @@ using UnityEngine;
 using System.IO;
 
 /// <summary>
-/// Starts the game: after the intro it makes this process the host and shows the login screen.
-/// A login checks the account file Userdata/name.txt, spawns the player prefab and sets the
+/// Starts the game: after the intro it shows the login screen. A login checks the account file
+/// Userdata/name.txt, makes this process the host, spawns the player prefab and sets the
 /// player up from the file once the player's scripts have started.
 /// </summary>
 public class NetworkManager : MonoBehaviour {
@@ -21,9 +21,6 @@ public class NetworkManager : MonoBehaviour {
 	void OnGUI () {
 		if (intro || loggedIn) {
 			return;
-		}
-		if (!Network.isServer) {
-			Network.InitializeServer(32, 25000, false);
 		}
 		GUI.skin = skin;
 		GUI.Box(new Rect(Screen.width/2-125, Screen.height/2-125, 256, 220), string.Empty, skin.GetStyle("Loginbg"));
@@ -59,6 +56,7 @@ public class NetworkManager : MonoBehaviour {
 			loginMessage = "Wrong password.";
 			return;
 		}
+		Network.InitializeServer(32, 25000, false);
 		GameObject player = (GameObject)Network.Instantiate(playerPrefab, transform.position, Quaternion.identity, 0);
 		Connecter connecter = (Connecter)GameObject.Find("Connecter").GetComponent(typeof(Connecter));
 		connecter.player = player;

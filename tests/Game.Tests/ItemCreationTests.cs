@@ -15,7 +15,7 @@ public class ItemCreationTests
 	{
 		using (Play play = new Play())
 		{
-			play.Do("frames 2");
+			play.LogIn("Wizard", "magic");
 			Assert.True(Network.isServer);
 			int before = Counter();
 			Item item = Items.createItem(8);

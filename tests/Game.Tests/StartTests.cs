@@ -15,7 +15,8 @@ public class StartTests
 			Assert.True(play.Shows("Name"));
 			Assert.Contains(Engine.Drawn, r => r.kind == "Button" && r.text == "Log in");
 			Assert.Contains(Engine.Drawn, r => r.kind == "PasswordField");
-			Assert.True(Network.isServer);
+			Assert.False(Network.isServer);
+			Assert.Empty(Engine.Errors);
 		}
 	}
 
@@ -24,6 +25,7 @@ public class StartTests
 	{
 		using (Play play = new Play())
 		{
+			System.IO.File.WriteAllText("Items/#.txt", "10");
 			play.LogIn("Wizard", "magic");
 			GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 			Assert.Single(players);
@@ -44,10 +46,10 @@ public class StartTests
 			Assert.Equal(6, p.inventory.eq_body.itemtypeID);
 			Assert.Equal(3, p.inventory.eq_head.itemtypeID);
 			Assert.Equal("First time=false", play.AccountLine("Wizard", 23));
-			Assert.Equal("2,4,6", play.AccountLine("Wizard", 30));
-			Assert.Equal("Legs=2", play.AccountLine("Wizard", 6));
-			Assert.Equal("Body=4", play.AccountLine("Wizard", 7));
-			Assert.Equal("Head=6", play.AccountLine("Wizard", 9));
+			Assert.Equal("12,14,16", play.AccountLine("Wizard", 30));
+			Assert.Equal("Legs=12", play.AccountLine("Wizard", 6));
+			Assert.Equal("Body=14", play.AccountLine("Wizard", 7));
+			Assert.Equal("Head=16", play.AccountLine("Wizard", 9));
 			Assert.False(GameObject.Find("Menucamera").GetComponent<Camera>().enabled);
 			Assert.False(play.Shows("Log in"));
 			Assert.DoesNotContain(Engine.Errors, e => e.Contains("RPC"));
@@ -66,6 +68,7 @@ public class StartTests
 			play.LogIn(name, password);
 			Assert.True(play.Shows(message));
 			Assert.Empty(GameObject.FindGameObjectsWithTag("Player"));
+			Assert.False(Network.isServer);
 		}
 	}
 
