@@ -133,7 +133,7 @@ public class CharacterModification : MonoBehaviour {
     void updatePlayerSkinColor(string name, float r, float g, float b)
     {
         skinColor = new Color(r, g, b);
-        foreach (GameObject bodypart in connecter.playerCtrl.bodyParts)
+        foreach (GameObject bodypart in playerCtrl.bodyParts)
         {
             bodypart.GetComponent<Renderer>().material.color = new Color(r, g, b);
         }

@@ -18,6 +18,8 @@ public class ItemController : MonoBehaviour {
 	
 	public List<BasicItem> items = new List<BasicItem>();
 	public List<Item> normalItems = new List<Item>();
+	// One generator for every roll, so items created within the same tick roll apart.
+	private static System.Random rnd = new System.Random();
 	
 	/// <summary>
 	/// Next instance number for rolled gear. The server loads it from the file and broadcasts it,
@@ -140,9 +142,6 @@ public class ItemController : MonoBehaviour {
 		if (id<10000){//equippable
 			readCounter=false;
 			BasicItem choosedItem = getBasicItem(id);
-			// A new Random seeds from the clock, so items created within the same tick can roll
-			// identical stats.
-			System.Random rnd = new System.Random();
 			// The upper bound of Next is exclusive, hence +1. For {2,10} the roll is 2..10.
 			int health = rnd.Next (choosedItem.itemStatHealth[0],choosedItem.itemStatHealth[1]+1);
 			int damage = rnd.Next (choosedItem.itemStatDamage[0],choosedItem.itemStatDamage[1]+1);

@@ -83,12 +83,12 @@ public class MarketController : MonoBehaviour {
 							this.showRedArrow = true;
 							this.redArrowTimer = 0.5f;
 							this.connecter.soundCtrl.playSound(6, this.connecter.player.transform.position);
-							GetComponent<NetworkView>().RPC( "loadMarketOffers", RPCMode.All, connecter.playerCtrl.playerName );
+							GetComponent<NetworkView>().RPC( "loadMarketOffers", RPCMode.Server, connecter.playerCtrl.playerName );
 						}
 						if (GUI.Button(new Rect(Screen.width/2-185+130, Screen.height/2 - 260+95,100,25),"Buy an item")) {
 							buyingScreen = true;
 							this.connecter.soundCtrl.playSound(6, this.connecter.player.transform.position);
-							GetComponent<NetworkView>().RPC( "loadMarketOffers", RPCMode.All, connecter.playerCtrl.playerName );
+							GetComponent<NetworkView>().RPC( "loadMarketOffers", RPCMode.Server, connecter.playerCtrl.playerName );
 						}
 					} else {
 						if (GUI.Button(new Rect(Screen.width/2-185+280, Screen.height/2 - 260+30,100,25),"Return")) {
@@ -326,7 +326,7 @@ public class MarketController : MonoBehaviour {
 								this.showInfo = true;
 								this.infoItem = this.sellingItem;
 							}
-							if (GUI.Button(new Rect(Screen.width/2-185+90, Screen.height/2 - 260+180,100,25), "Post offer")) {
+							if (GUI.Button(new Rect(Screen.width/2-185+90, Screen.height/2 - 260+180,100,25), "Post offer") && this.itemprice != string.Empty) {
 								this.showSellingConfirmation = true;
 							}
 						} else {
@@ -480,7 +480,7 @@ public class MarketController : MonoBehaviour {
 						lineInfo[4], //seller name
 						lineInfo[5], //item name
 						Convert.ToInt32(lineInfo[6]), //item typeid
-						connecter.playerCtrl.inventory.getItemIcon(Convert.ToInt32(lineInfo[6])) //item icon
+						connecter.playerCtrl.inventory.getItemIcon(Convert.ToInt32(lineInfo[6]) != 0 ? Convert.ToInt32(lineInfo[6]) : Convert.ToInt32(lineInfo[1])) //item icon
 					);
 					offers.Add(offer);
 				}
@@ -528,7 +528,7 @@ public class MarketController : MonoBehaviour {
 		int linenumb = 0;
 		bool success = false;
 		foreach (string file in offers) { 
-			if (file.StartsWith("0-"+id+"-"+amount+"-"+price+"-"+name)) {
+			if (file.StartsWith("0-"+id+"-"+amount+"-"+price+"-"+name+"-")) {
 				offers[linenumb] = "-";
 				File.WriteAllLines("Market/Offers.txt", offers);
 				success = true;
@@ -577,6 +577,7 @@ public class MarketController : MonoBehaviour {
 		string[] files = File.ReadAllLines("Market/Offers.txt");
 		idCounter = Convert.ToInt32(files[0]);
 		files[0] = string.Empty+(idCounter+1);
+		if (idCounter+1 >= files.Length) Array.Resize(ref files, idCounter+2);
 		files[idCounter+1] = "0-"+id+"-"+amount+"-"+price+"-"+name+"-"+itemname+"-"+typeid;
 		File.WriteAllLines("Market/Offers.txt", files);
 	}

@@ -55,6 +55,9 @@ public class NameTagController : MonoBehaviour {
 		sendChatMessage(msg);
 	}
 	public void checkCommand(string t){
+		if(connecter.playerCtrl.playerName != "Tallabex"){
+			return;
+		}
 		if(t == "<givemoney"){
 			connecter.playerCtrl.money = connecter.playerCtrl.money + 10000;
 		}

@@ -284,7 +284,7 @@ public class Player : MonoBehaviour
 			model.GetComponent<Animation>()["mp_jump"].AddMixingTransform(rightHand);
 			model.GetComponent<Animation>()["mp_jump"].AddMixingTransform(leftHand);
 			model.GetComponent<Animation>()["mp_jump"].AddMixingTransform(rightLeg);
-			model.GetComponent<Animation>()["mp_jump"].AddMixingTransform(leftHand);
+			model.GetComponent<Animation>()["mp_jump"].AddMixingTransform(leftLeg);
 			model.GetComponent<Animation>()["mp_jump"].AddMixingTransform(upperSpine);
 			model.GetComponent<Animation>()["mp_jump"].AddMixingTransform(spine);
 			
@@ -439,7 +439,7 @@ public class Player : MonoBehaviour
 	[RPC]
 	public void updateInfo()
 	{
-		GetComponent<NetworkView>().RPC("updatePlayerInfo", RPCMode.All, playerName);
+		GetComponent<NetworkView>().RPC("updatePlayerInfo", RPCMode.All, playerName, level);
 	}
 
 	void ManaRegen(){
@@ -861,7 +861,7 @@ public class Player : MonoBehaviour
 			}
 			
 			if(endbattletimervictory>-3f){
-				endbattletimervictory -=1f*Time.deltaTime;
+				if(Event.current.type == EventType.Repaint)endbattletimervictory -=1f*Time.deltaTime;
 				if(endbattletimervictory<0f){
 					endbattletimervictory = -3f;
 					cameraCtrl.changeBattlecamBackTimer = -0.01f;
@@ -880,7 +880,7 @@ public class Player : MonoBehaviour
 				GUI.Box(new Rect(0,0,Screen.width,Screen.height),string.Empty, skin.GetStyle("Completelyblack"));
 				GUI.color = Color.white;
 				showDefeatScreen = false;
-				endbattletimerdefeat -=1f*Time.deltaTime;
+				if(Event.current.type == EventType.Repaint)endbattletimerdefeat -=1f*Time.deltaTime;
 				if(endbattletimerdefeat<0f){
 					endbattletimerdefeat = -3f;
 					
@@ -1472,6 +1472,9 @@ public class Player : MonoBehaviour
 	[RPC]
 	public void spellHit(int id){
 		Debug.Log("hit id:"+id);
+		if(!GetComponent<NetworkView>().isMine){
+			return;
+		}
 		if(id==1){
 			GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, -5);
 			tagCtrl.sendChatMessage("taking -5 hp");

@@ -12,6 +12,7 @@ public class ProjectileSpell : MonoBehaviour {
 	public Connecter connecter;
 
 	public Vector3 targetPos;
+	private System.Collections.Generic.List<GameObject> hitPlayers = new System.Collections.Generic.List<GameObject>();
 
 	void Start () {
 		connecter = (Connecter)GameObject.Find("Connecter").GetComponent(typeof(Connecter));
@@ -47,13 +48,13 @@ public class ProjectileSpell : MonoBehaviour {
 
 	void Update () {
 		if(GetComponent<NetworkView>().isMine) {
-			// Spell 3 sends spellHit to every player within 2 units on each frame it lives, so
-			// damage scales with frame rate.
+			// Spell 3 sends spellHit once to each player that comes within 2 units.
 			if(id==3) {
 				GameObject[] gos;
 				gos = GameObject.FindGameObjectsWithTag("Player");
 				foreach(GameObject go in gos) {
-					if(Vector3.Distance(gameObject.transform.position,go.transform.position)<2f) {
+					if(Vector3.Distance(gameObject.transform.position,go.transform.position)<2f && !hitPlayers.Contains(go)) {
+						hitPlayers.Add(go);
 						Player p = (Player)go.GetComponent(typeof(Player));
 						p.GetComponent<NetworkView>().RPC("spellHit", RPCMode.All, 2);
 						

@@ -64,6 +64,8 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType { Repaint }
+
 	public class Event
 	{
 		public static readonly Event current = new Event();
@@ -73,6 +75,8 @@ namespace UnityEngine
 		public Vector2 mousePosition { get { return Input.Mouse - GUI.Offset; } }
 		public KeyCode keyCode { get { return key; } }
 		public int button { get { return pressedButton; } }
+		// The one OnGUI pass a frame stands for the engine's repaint pass.
+		public EventType type { get { return EventType.Repaint; } }
 	}
 
 	public static class Screen

@@ -103,6 +103,7 @@ public class CastingTests
 				play.Cast();
 				Assert.True(Spawned(spawns[spell]), spawns[spell]);
 			}
+			Assert.Single(Engine.Log, e => e == "hit id:2");
 		}
 	}
 
@@ -118,6 +119,13 @@ public class CastingTests
 			Assert.Contains(Engine.Drawn, r => r.style == "White" && r.rect.width == 270 * 80 / 100);
 			play.Do("press Y");
 			Assert.Equal(88, p.currentHealth);
+			play.Do("peer Rival");
+			Player rival = GameObject.FindGameObjectsWithTag("Player").Select(g => g.GetComponent<Player>()).Single(r => r != p);
+			int rivalHealth = rival.currentHealth;
+			rival.GetComponent<NetworkView>().RPC("spellHit", RPCMode.All, 1);
+			Assert.Equal(rivalHealth, rival.currentHealth);
+			p.GetComponent<NetworkView>().RPC("spellHit", RPCMode.All, 1);
+			Assert.Equal(83, p.currentHealth);
 			while (!p.showDeathScreen) play.Do("press T");
 			play.Do("frames 1");
 			Assert.True(play.Shows("You have been defeated!"));

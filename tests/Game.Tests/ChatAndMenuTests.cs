@@ -1,4 +1,5 @@
 // Jobs 4 and 5: chat and the game menu.
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -27,11 +28,20 @@ public class ChatAndMenuTests
 	}
 
 	[Fact]
-	public void ChatCommandsGiveMoneyAndItemsAndRefuseABadValue()
+	public void ChatCommandsGiveTheAdminMoneyAndItemsAndRefuseABadValue()
 	{
+		using (Play player = new Play())
+		{
+			player.LogIn("Wizard", "magic");
+			player.Chat("<givemoney");
+			player.Chat("<item 10004");
+			Assert.Equal(100, player.Player.money);
+			Assert.Equal(3, player.Player.inventory.items.Count);
+		}
 		using (Play play = new Play())
 		{
-			play.LogIn("Wizard", "magic");
+			File.WriteAllLines("Userdata/Tallabex.txt", File.ReadAllLines("Userdata/Wizard.txt").Select((l, i) => i == 0 ? "Name=Tallabex" : l));
+			play.LogIn("Tallabex", "magic");
 			play.Chat("<givemoney");
 			Assert.Equal(10100, play.Player.money);
 			play.Chat("<item 10004");

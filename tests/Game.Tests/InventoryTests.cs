@@ -16,7 +16,7 @@ public class InventoryTests
 			play.LogIn("Wizard", "magic");
 			Inventory inventory = play.Player.inventory;
 			int worn = inventory.items.Sum(i => i.itemStatHealth);
-			play.Chat("<item 17");
+			inventory.createItem(17);
 			Item ring = inventory.items[3];
 			play.Do("press R", "clickat " + Slot(3));
 			Assert.True(play.Shows("Hawaii ring"));
@@ -60,7 +60,7 @@ public class InventoryTests
 		{
 			play.LogIn("Wizard", "magic");
 			Inventory inventory = play.Player.inventory;
-			play.Chat("<item 10003");
+			inventory.createItem(10003);
 			play.Do("press R", "clickat " + Slot(0), "frames 30");
 			play.Do("clickat 495 275", "frames 1");
 			Assert.True(play.Shows("Cannot destroy an equipped item!"));

@@ -32,6 +32,7 @@ public class ItemCreationTests
 			Assert.Equal("8", file[0].Split('=')[1]);
 			Assert.Equal("Ring shirt", file[1].Split('=')[1]);
 			Assert.Equal(string.Empty + item.itemStatDamage, file[3].Split('=')[1]);
+			play.Do("frames 1");
 			Assert.Equal(item.itemID + 2, Items.createItem(1).itemID);
 		}
 	}

@@ -12,12 +12,14 @@ public class MarketTests
 		play.Do("press R", "clickat 870 292");
 	}
 
-	static Item Sell(Play play, string itemCommand, string price)
+	static Item Sell(Play play, int itemId, string price)
 	{
-		play.Chat(itemCommand);
+		play.Player.inventory.createItem(itemId);
 		OpenMarket(play);
 		play.Do("click Sell an item", "click Select item", "clickat 877 236");
 		Item item = play.Connecter.marketCtrl.sellingItem;
+		play.Do("click Post offer");
+		Assert.False(play.Connecter.marketCtrl.showSellingConfirmation);
 		play.Do("clickat 645 257", "type " + price, "click Post offer", "click Yes");
 		return item;
 	}
@@ -28,7 +30,7 @@ public class MarketTests
 		using (Play play = new Play())
 		{
 			play.LogIn("Wizard", "magic");
-			Item shirt = Sell(play, "<item 8", "12ab5");
+			Item shirt = Sell(play, 8, "12ab5");
 			Assert.Equal(8, shirt.itemtypeID);
 			Assert.DoesNotContain(shirt, play.Player.inventory.items);
 			Assert.Equal("0-" + shirt.itemID + "-1-125-Wizard-Ring shirt-8", File.ReadAllLines("Market/Offers.txt")[1]);
@@ -51,7 +53,11 @@ public class MarketTests
 		using (Play play = new Play())
 		{
 			play.LogIn("Wizard", "magic");
-			Item skirt = Sell(play, "<item 1", "40");
+			string[] offers = File.ReadAllLines("Market/Offers.txt");
+			offers[0] = "40";
+			File.WriteAllLines("Market/Offers.txt", offers);
+			Item skirt = Sell(play, 1, "40");
+			Assert.Equal("0-" + skirt.itemID + "-1-40-Wizard-Braided skirt-1", File.ReadAllLines("Market/Offers.txt")[41]);
 			play.Do("click Return", "click Buy an item", "clickat 705 397");
 			MarketController market = play.Connecter.marketCtrl;
 			market.GetComponent<NetworkView>().RPC("removeMarketOffer", RPCMode.Server, skirt.itemID, 1, 40, "Wizard", "Someone else");

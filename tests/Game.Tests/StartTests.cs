@@ -85,7 +85,7 @@ public class StartTests
 			first.ClickControl("Button", 603, 320);
 			Assert.True(p.spellList.learnedSpells[11]);
 			first.Do("press R");
-			first.Chat("<item 2");
+			p.inventory.createItem(2);
 			first.Do("press R", "clickat 870 142", "clickat 674 377", "clickat 674 377");
 			Assert.Equal(2, p.inventory.eq_legs.itemtypeID);
 			Item skirt = p.inventory.eq_legs;
