@@ -347,7 +347,6 @@ public static class Scene
 	{
 		GameObject vase = Obj(name, position);
 		VaseDestroyer v = vase.AddComponent<VaseDestroyer>();
-		v.spawnTimer = -2f;
 		Box(vase, Vector3.zero, new Vector3(0.6f, 0.6f, 0.6f));
 		vase.AddComponent<Renderer>();
 		vase.AddComponent<Rigidbody>().isKinematic = true;

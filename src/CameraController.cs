@@ -55,6 +55,7 @@ public class CameraController : MonoBehaviour
 	// Shots 2 and 3 are timed cutscenes, held for 5 and 8 seconds with cinematics on. Shot 1 has
 	// no timer and stays until changed.
 	battlecamera = cam;
+	battleCameraMoveZ = 0f;
 	
 	// Giantmysterycave boss open animation
 		if (cam == 2)

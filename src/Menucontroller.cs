@@ -260,7 +260,7 @@ public class Menucontroller : MonoBehaviour {
 		// takes about 2 seconds.
 		if(doorFadeIn!=0){
 			if(doorFadeIn==1){
-				screenDimmer += 0.5f * Time.deltaTime;
+				if(Event.current.type == EventType.Repaint)screenDimmer += 0.5f * Time.deltaTime;
 				GUI.color = new Color(0,0,0,screenDimmer);
 				// The player is moved, and movement turned back on, only once the screen is fully
 				// black, so the jump is hidden.
@@ -271,7 +271,7 @@ public class Menucontroller : MonoBehaviour {
 				}
 			}
 			if(doorFadeIn==2){
-				screenDimmer -= 0.5f * Time.deltaTime;
+				if(Event.current.type == EventType.Repaint)screenDimmer -= 0.5f * Time.deltaTime;
 				GUI.color = new Color(0,0,0,screenDimmer);
 				if(screenDimmer<0)doorFadeIn = 0;
 			}
@@ -339,7 +339,7 @@ public class Menucontroller : MonoBehaviour {
 			// The timer loses 0.2 per second, so a gain stays visible for about 5 seconds after
 			// addXp sets it to 1. The same value sets the popup's alpha and lifts it upward as it
 			// fades.
-			xpGainTimer = xpGainTimer - 0.2f * Time.deltaTime;
+			if(Event.current.type == EventType.Repaint)xpGainTimer = xpGainTimer - 0.2f * Time.deltaTime;
 			GUI.color = new Color(1,1,1,xpGainTimer);
 			GUI.DrawTexture(new Rect(190,Screen.height-68+15+xpGainTimer*140-150,25,25), skillIcons[xpGainSkill]);
 			GUI.Label(new Rect(220,Screen.height-55+xpGainTimer*140-150,200,25),"+"+xpGain+" xp");
@@ -737,14 +737,17 @@ public class Menucontroller : MonoBehaviour {
 		if(vaseChallengeStarted){
 			if(vaseChallengeCounter>4){
 				if(vaseChallenge==1){
+					connecter.playerCtrl.money += 10;
 					notification("Recieved 10 gold from General Hughes!");
 					connecter.playerCtrl.tagCtrl.sendChatMessage("Recieved 10 gold from General Hughes!");
 				}
 				if(vaseChallenge==2){
+					connecter.playerCtrl.money += 100;
 					notification("Recieved 100 gold from General Hughes!");
 					connecter.playerCtrl.tagCtrl.sendChatMessage("Recieved 100 gold from General Hughes!");
 				}
 				if(vaseChallenge==3){
+					connecter.playerCtrl.money += 20000;
 					notification("Recieved 20 000 gold from General Hughes!");
 					connecter.playerCtrl.tagCtrl.sendChatMessage("Recieved 20 000 gold from General Hughes!");
 				}

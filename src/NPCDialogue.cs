@@ -195,6 +195,11 @@ public class NPCDialogue : MonoBehaviour {
 			}
 				break;
 		case 42:
+			if(connecter.playerCtrl.money < 15){
+				dialogueText = "You don't have enough gold for the range.";
+				break;
+			}
+			connecter.playerCtrl.money -= 15;
 			connecter.menuCtrl.vasemateactive = true;
 			GameObject musicObject;
 			musicObject = GameObject.Find("Musiccontroller"); 

@@ -14,7 +14,7 @@ public class NPCnametag : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Network.isClient || Network.isServer){
-			if(connecter.playerCtrl.camerarotation!=null){
+			if(connecter.playerCtrl != null && connecter.playerCtrl.camerarotation!=null){
 				transform.LookAt(connecter.playerCtrl.camerarotation.position);
 				transform.Rotate(0f,180f,0f);
 			}

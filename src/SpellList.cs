@@ -136,12 +136,12 @@ for (int i = 0; i < learnedSpells.Length; i++)
 
 /// <summary>
 /// XP total needed to pass the current level: 150 * 1.25^level, rounded. Level 0 needs 150, level 1
-/// needs 188 (187.5 rounded), level 2 needs 234. An unknown school gives 0.
+/// needs 188 (187.5 rounded), level 2 needs 234. Below level 0, and for an unknown school, it gives 0.
 /// </summary>
 public int getNextLevelXp(string type){
-if(type == "fury")return Mathf.RoundToInt(150 * Mathf.Pow(1.25f, furyLevel));
-if(type == "protection")return Mathf.RoundToInt(150 * Mathf.Pow(1.25f, protectionLevel));
-if(type == "assistance")return Mathf.RoundToInt(150 * Mathf.Pow(1.25f, assistanceLevel));
+if(type == "fury")return furyLevel < 0 ? 0 : Mathf.RoundToInt(150 * Mathf.Pow(1.25f, furyLevel));
+if(type == "protection")return protectionLevel < 0 ? 0 : Mathf.RoundToInt(150 * Mathf.Pow(1.25f, protectionLevel));
+if(type == "assistance")return assistanceLevel < 0 ? 0 : Mathf.RoundToInt(150 * Mathf.Pow(1.25f, assistanceLevel));
 return 0;
 }
 
@@ -183,8 +183,8 @@ GUI.Label(new Rect(297, 165, 50, 25), "" + getNextLevelXp("assistance"));
 GUI.Box(new Rect(55, 140, 238, 28),"", skin.GetStyle("XPbar"));
 
 // Briefly lowers the level to read the previous threshold, the XP at which this level began. It
-// must be raised straight back before anything else reads assistanceLevel. At level 0 this uses
-// 1.25^-1, which gives 120.
+// must be raised straight back before anything else reads assistanceLevel. At level 0 this gives
+// 0.
 assistanceLevel--;
 int lastLvl = getNextLevelXp("assistance");
 assistanceLevel++;

@@ -9,7 +9,7 @@ public GameObject piece1, piece2;
 
 public Connecter connecter;
 public Vector3 startPos;
-public float spawnTimer;
+public float spawnTimer = -2;
 	// Use this for initialization
 	void Start () {
 connecter = (Connecter)GameObject.Find("Connecter").GetComponent(typeof(Connecter));

@@ -52,9 +52,9 @@ public Vector3 startPos;
 	[RPC]
 	public void changeActive(int a, int de){
 
-		delay = de;
 		// Ignored unless idle, so a repeated call does not sink the pillar again; reset first.
 		if(active == 0){
+		delay = de;
 	
 		GetComponent<AudioSource>().Play();
 	

@@ -277,9 +277,9 @@ public class introcontroller : MonoBehaviour {
 						pl1.transform.rotation = Quaternion.Euler(new Vector3(0,360,0));
 						stage = 16;
 						timer = 20;
-						// pl1move takes its value from the rotation's y component here and is then
-						// fed to Euler angles below.
-						pl1move = introcamera.transform.rotation.y;
+						// pl1move takes the camera's yaw in degrees here and is then fed to Euler
+						// angles below.
+						pl1move = introcamera.transform.eulerAngles.y;
 					}
 				}
 				if(stage==16 && timer > 22){
@@ -288,12 +288,12 @@ public class introcontroller : MonoBehaviour {
 						timer = 20;
 					}
 					pl1move += 0.5f*Time.deltaTime;
-					introcamera.transform.rotation = Quaternion.Euler(new Vector3(introcamera.transform.rotation.x,pl1move,introcamera.transform.rotation.z));
+					introcamera.transform.rotation = Quaternion.Euler(new Vector3(introcamera.transform.eulerAngles.x,pl1move,introcamera.transform.eulerAngles.z));
 				}
 				if(stage==17 && timer>22){
 					stage = 18;
 					timer = 20;
-					pl1move = introcamera.transform.rotation.y-20;
+					pl1move = introcamera.transform.eulerAngles.y-20;
 					introcamera.transform.LookAt(pl1.transform.position + new Vector3(0,2.5f,0));
 					introcamera.transform.position += new Vector3(-2,-2,1);
 				}

@@ -42,6 +42,8 @@ public class FriendsAndMapTests
 			Assert.Contains(Engine.Drawn, r => r.text == "map0" && r.rect.width == 480 && r.rect.x == 400);
 			play.Do("mouse 600 400", "mousedown 0", "mouse 650 420", "frames 1", "mouseup 0", "frames 1");
 			Assert.Contains(Engine.Drawn, r => r.text == "map0" && r.rect.width == 480 && r.rect.x == 450 && r.rect.y == 210);
+			play.Do("mouse 600 400", "mousedown 0", "mouse 650 420", "frames 1", "mouseup 0", "frames 1");
+			Assert.Contains(Engine.Drawn, r => r.text == "map0" && r.rect.width == 480 && r.rect.x == 500 && r.rect.y == 230);
 
 			play.Do("click +", "frames 1");
 			Assert.Contains(Engine.Drawn, r => r.text == "map0" && r.rect.width == 1200);

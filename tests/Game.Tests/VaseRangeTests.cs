@@ -40,10 +40,19 @@ public class VaseRangeTests
 			Assert.True(play.Connecter.practicevases[0].GetComponent<Collider>().enabled);
 
 			play.WalkTo(8);
+			play.Player.money = 10;
+			play.Talk();
+			play.Do("click Hurry up", "click Continue", "click Hurry up", "click Enter (15g)", "click Hurry up", "click Continue");
+			Menucontroller menu = play.Connecter.menuCtrl;
+			Assert.False(menu.vasemateactive);
+			Assert.Equal(10, play.Player.money);
+			play.Player.money = 100;
+			play.WalkTo(11);
+			play.WalkTo(8);
 			play.Talk();
 			play.Do("click Hurry up", "click Continue", "click Hurry up", "click Enter (15g)");
-			Menucontroller menu = play.Connecter.menuCtrl;
 			Assert.True(menu.vasemateactive);
+			Assert.Equal(85, play.Player.money);
 			Assert.False(GameObject.Find("Vasematecollider").GetComponent<Collider>().enabled);
 			Assert.True(GameObject.Find("Trainingmusic").GetComponent<AudioSource>().isPlaying);
 			play.Do("click Hurry up", "click Continue");
@@ -77,6 +86,7 @@ public class VaseRangeTests
 			play.Do("frames 1");
 			Assert.Equal(57, play.Connecter.dialogueCtrl.currentLine);
 			Assert.True(play.Shows("Recieved 20 000 gold from General Hughes!"));
+			Assert.Equal(85 + 20000, play.Player.money);
 			Assert.False(menu.vaseChallengeStarted);
 		}
 	}
