@@ -120,7 +120,7 @@ public class CastingTests
 			play.Do("press Y");
 			Assert.Equal(88, p.currentHealth);
 			play.Do("peer Rival");
-			Player rival = GameObject.FindGameObjectsWithTag("Player").Select(g => g.GetComponent<Player>()).Single(r => r != p);
+			Player rival = play.Peer;
 			int rivalHealth = rival.currentHealth;
 			rival.GetComponent<NetworkView>().RPC("spellHit", RPCMode.All, 1);
 			Assert.Equal(rivalHealth, rival.currentHealth);

@@ -71,7 +71,7 @@ public class NpcServiceTests
 			Assert.Equal("Skincolor_r=" + p.modScreen.skinColors[5].r, play.AccountLine("Wizard", 3));
 			Assert.Equal("Haircolor_r=0.3", play.AccountLine("Wizard", 11));
 			play.Do("peer Rival");
-			Player rival = GameObject.FindGameObjectsWithTag("Player").Select(g => g.GetComponent<Player>()).Single(r => r != p);
+			Player rival = play.Peer;
 			rival.modScreen.GetComponent<NetworkView>().RPC("updatePlayerSkinColor", RPCMode.All, "Rival", 0.1f, 0.2f, 0.3f);
 			Assert.Equal(0.1f, rival.bodyParts[1].GetComponent<Renderer>().material.color.r, 3);
 			Assert.Equal(p.modScreen.skinColors[5].r, p.bodyParts[1].GetComponent<Renderer>().material.color.r, 3);

@@ -1,6 +1,7 @@
 // Drives the example host's scene as a player would, for the tests.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -103,6 +104,8 @@ public sealed class Play : IDisposable
 
 	public Connecter Connecter { get { return (Connecter)GameObject.Find("Connecter").GetComponent(typeof(Connecter)); } }
 	public Player Player { get { return Connecter.playerCtrl; } }
+	// The second player that the host's peer command added.
+	public Player Peer { get { return GameObject.FindGameObjectsWithTag("Player").Select(g => g.GetComponent<Player>()).Single(r => r != Player); } }
 
 	public void Dispose()
 	{
