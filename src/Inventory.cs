@@ -192,7 +192,7 @@ public class Inventory : MonoBehaviour {
 		int i = 0;
 		foreach(Item item in items){
 			if(i == 0){
-				itemlist = itemlist+string.Empty+item.itemID;
+				itemlist = itemlist+item.itemID;
 			} else {
 				itemlist = itemlist+","+item.itemID;
 			}
@@ -214,7 +214,7 @@ public class Inventory : MonoBehaviour {
 	[RPC]
 	public void WritePlayerItemAdd(string name, string list){
 		string[] aLine = System.IO.File.ReadAllLines(userDataPath(name));
-		aLine[30] = string.Empty+list;
+		aLine[30] = ""+list;
 		System.IO.File.WriteAllLines(userDataPath(name), aLine);
 	}
 	
@@ -399,7 +399,7 @@ public class Inventory : MonoBehaviour {
 				skin.GetStyle("Defaultwindowbg"));
 			GUI.Label(new Rect(Screen.width/2-200,Screen.height/2-280,400,30),"Inventory",
 				skin.GetStyle("windowtitle"));
-			GUI.Box(new Rect(Screen.width/2-200+25,Screen.height/2-280+190,100,20),string.Empty+playerCtrl.money, 
+			GUI.Box(new Rect(Screen.width/2-200+25,Screen.height/2-280+190,100,20),""+playerCtrl.money, 
 				skin.GetStyle("Goldcoin"));
 			
 			if(showBookPage){
@@ -407,7 +407,7 @@ public class Inventory : MonoBehaviour {
 				GUI.DrawTexture(new Rect(Screen.width/2-550,Screen.height/2-220,300,400),bookpage);
 				bookPageText = getBookText(infoItem.itemID);
 				GUI.Box(new Rect(Screen.width/2-550+20,Screen.height/2-220,260,400),
-					string.Empty+bookPageText, skin.GetStyle("Book text"));
+					""+bookPageText, skin.GetStyle("Book text"));
 			} else {
 				//main equipment panel
 				GUI.Box(new Rect(Screen.width/2-550,Screen.height/2-220,250,356),
@@ -718,7 +718,7 @@ public class Inventory : MonoBehaviour {
 					int calculateSpace = 0;
 					if(infoItem.itemStatHealth != 0){
 							GUI.Label(new Rect(150,
-								0,256,30), string.Empty+"+"+infoItem.itemStatHealth+" health", 
+								0,256,30), "+"+infoItem.itemStatHealth+" health", 
 								skin.GetStyle("Inventory_itemstatsgreen"));
 					}
 					if(infoItem.itemStatHealth == 0){
@@ -726,7 +726,7 @@ public class Inventory : MonoBehaviour {
 					}
 					if(infoItem.itemStatDamage != 0){
 							GUI.Label(new Rect(150,
-								20-calculateSpace*20,256,30), string.Empty+"+"+infoItem.itemStatDamage+" damage", 
+								20-calculateSpace*20,256,30), "+"+infoItem.itemStatDamage+" damage", 
 								skin.GetStyle("Inventory_itemstatsgreen"));
 					}
 					if(infoItem.itemStatDamage == 0){
@@ -734,7 +734,7 @@ public class Inventory : MonoBehaviour {
 					}
 					if(infoItem.itemStatMovementspeed != 0){
 							GUI.Label(new Rect(150,
-								40-calculateSpace*20,256,30), string.Empty+"+"+infoItem.itemStatMovementspeed+" movement speed", 
+								40-calculateSpace*20,256,30), "+"+infoItem.itemStatMovementspeed+" movement speed", 
 								skin.GetStyle("Inventory_itemstatsgreen"));
 					}
 					if(infoItem.itemStatMovementspeed == 0){
@@ -742,7 +742,7 @@ public class Inventory : MonoBehaviour {
 					}
 					if(infoItem.itemStatCooldowns != 0){
 							GUI.Label(new Rect(150,
-								60-calculateSpace*20,256,30), string.Empty+"-"+infoItem.itemStatCooldowns+"% shorter cooldowns", 
+								60-calculateSpace*20,256,30), "-"+infoItem.itemStatCooldowns+"% shorter cooldowns", 
 								skin.GetStyle("Inventory_itemstatsgreen"));
 					}
 					if(infoItem.itemStatCooldowns == 0){
@@ -750,7 +750,7 @@ public class Inventory : MonoBehaviour {
 					}
 					if(infoItem.itemStatStability != 0){
 							GUI.Label(new Rect(150,
-								80-calculateSpace*20,256,30), string.Empty+"+"+infoItem.itemStatStability+" stability", 
+								80-calculateSpace*20,256,30), "+"+infoItem.itemStatStability+" stability", 
 								skin.GetStyle("Inventory_itemstatsgreen"));
 					}
 					if(infoItem.itemStatStability == 0){
@@ -758,7 +758,7 @@ public class Inventory : MonoBehaviour {
 					}
 					if(infoItem.itemStatMana != 0){
 							GUI.Label(new Rect(150,
-								100-calculateSpace*20,256,30), string.Empty+"+"+infoItem.itemStatMana+" mana", 
+								100-calculateSpace*20,256,30), "+"+infoItem.itemStatMana+" mana", 
 								skin.GetStyle("Inventory_itemstatsgreen"));
 					}
 					if(infoItem.itemStatMana == 0){
@@ -766,18 +766,18 @@ public class Inventory : MonoBehaviour {
 					}
 					if(infoItem.itemStatManaregen != 0){
 							GUI.Label(new Rect(150,
-								120-calculateSpace*20,256,30), string.Empty+"+"+infoItem.itemStatManaregen+" mana regeneration", 
+								120-calculateSpace*20,256,30), "+"+infoItem.itemStatManaregen+" mana regeneration", 
 								skin.GetStyle("Inventory_itemstatsgreen"));
 					}
 					if(infoItem.itemStatManaregen == 0){
 						calculateSpace++;
 					}
 					GUI.Label(new Rect(150,140-calculateSpace*20+15,200,30), 
-						string.Empty+infoItem.description, skin.GetStyle("SuperSmallText"));
+						""+infoItem.description, skin.GetStyle("SuperSmallText"));
 					
 					
 				} else {
-					GUI.Label(new Rect(150,0,150,30), string.Empty+getItemDescription(infoItem.itemID), skin.GetStyle("Inventory_itemstatsgreen"));
+					GUI.Label(new Rect(150,0,150,30), ""+getItemDescription(infoItem.itemID), skin.GetStyle("Inventory_itemstatsgreen"));
 				}
 				
 				GUI.EndScrollView();
@@ -793,7 +793,7 @@ public class Inventory : MonoBehaviour {
 					,skin.GetStyle("Loginbg"));
 					
 				GUI.Label(new Rect(Screen.width/2-125+10,Screen.height/2-125+10,246,126),
-					string.Empty+noticeText);
+					""+noticeText);
 					
 				if(GUI.Button(new Rect(Screen.width/2-125+50,Screen.height/2-125+85,
 					118,32),"Okay")){

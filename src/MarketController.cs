@@ -352,11 +352,11 @@ public class MarketController : MonoBehaviour {
 						}
 						//Background for the info window
 						GUI.Box(new Rect(Event.current.mousePosition.x, Event.current.mousePosition.y-adjustY
-						                 , 250f,200f),string.Empty+infoItem.itemName,skin.GetStyle("NPCinfowindow"));
+						                 , 250f,200f),""+infoItem.itemName,skin.GetStyle("NPCinfowindow"));
 						GUI.Box(new Rect(Event.current.mousePosition.x, Event.current.mousePosition.y-adjustY
-						                 , 250f,200f),string.Empty+infoItem.itemName,skin.GetStyle("NPCinfowindow"));
+						                 , 250f,200f),""+infoItem.itemName,skin.GetStyle("NPCinfowindow"));
 						GUI.Box(new Rect(Event.current.mousePosition.x, Event.current.mousePosition.y-adjustY
-						                 , 250f,200f),string.Empty+infoItem.itemName,skin.GetStyle("NPCinfowindow"));
+						                 , 250f,200f),""+infoItem.itemName,skin.GetStyle("NPCinfowindow"));
 						GUI.Box(new Rect(Event.current.mousePosition.x + 170, Event.current.mousePosition.y-adjustY + 40 , 65f, 65f), string.Empty,skin.GetStyle("slot"));
 						if (infoItem.itemtypeID != 0) {	
 							GUI.DrawTexture(new Rect(Event.current.mousePosition.x + 175, Event.current.mousePosition.y-adjustY + 45, 55f, 55f), connecter.playerCtrl.inventory.getItemIcon(infoItem.itemtypeID));
@@ -430,7 +430,7 @@ public class MarketController : MonoBehaviour {
 						this.connecter.soundCtrl.playSound(18, this.connecter.player.transform.position);
 						this.showSellingConfirmation = false;
 						this.connecter.playerCtrl.inventory.items.Remove(this.sellingItem);
-						GetComponent<NetworkView>().RPC( "addMarketOffer", RPCMode.Server, connecter.playerCtrl.playerName, this.sellingItem.itemID, Convert.ToInt32(this.itemamount), Convert.ToInt32(this.itemprice), this.sellingItem.itemtypeID, string.Empty+this.sellingItem.itemName );
+						GetComponent<NetworkView>().RPC( "addMarketOffer", RPCMode.Server, connecter.playerCtrl.playerName, this.sellingItem.itemID, Convert.ToInt32(this.itemamount), Convert.ToInt32(this.itemprice), this.sellingItem.itemtypeID, ""+this.sellingItem.itemName );
 						GetComponent<NetworkView>().RPC( "loadMarketOffers", RPCMode.Server, connecter.playerCtrl.playerName );
 						this.sellingItem = null;
 					}
@@ -576,7 +576,7 @@ public class MarketController : MonoBehaviour {
 	public void addMarketOffer(string name, int id, int amount, int price, int typeid, string itemname) {
 		string[] files = File.ReadAllLines("Market/Offers.txt");
 		idCounter = Convert.ToInt32(files[0]);
-		files[0] = string.Empty+(idCounter+1);
+		files[0] = ""+(idCounter+1);
 		if (idCounter+1 >= files.Length) Array.Resize(ref files, idCounter+2);
 		files[idCounter+1] = "0-"+id+"-"+amount+"-"+price+"-"+name+"-"+itemname+"-"+typeid;
 		File.WriteAllLines("Market/Offers.txt", files);
@@ -594,7 +594,7 @@ public class MarketController : MonoBehaviour {
 		string[] files = File.ReadAllLines("Market/Offers.txt");
 		int numb = 0;
 		foreach (string file in files) {
-			fullFile = fullFile + string.Empty + file+",";
+			fullFile = fullFile + file+",";
 			numb++;
 		}
 		

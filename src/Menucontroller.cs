@@ -479,13 +479,13 @@ public class Menucontroller : MonoBehaviour {
 					cameraa.GetComponent<Camera>().enabled = false;
 				}
 			}
-			GUI.Label(new Rect(Screen.width/2-200,Screen.height/2-280+5,400,50), string.Empty + getShopName(showShop), skin.GetStyle("windowtitle"));
+			GUI.Label(new Rect(Screen.width/2-200,Screen.height/2-280+5,400,50), "" + getShopName(showShop), skin.GetStyle("windowtitle"));
 			GUI.Label(new Rect(Screen.width/2-200+30,Screen.height/2-280+50,400,50), "Your gold:" + connecter.playerCtrl.money);
 			// Content height is 60 px plus 100 px per item, while rows sit 65 px apart.
 			scrollPosition = GUI.BeginScrollView(new Rect(Screen.width/2-200,Screen.height/2-200,390,420), scrollPosition, new Rect(0,0,0, 60+shopItems.Count*100));
 			int ypos = 0;
 			foreach(Item item in shopItems){
-				GUI.Label(new Rect(25,0+65*ypos,285,60),string.Empty + item.itemName + ", <color=#ffa500ff>" + connecter.playerCtrl.inventory.getItemPrice(item.itemID) + "g</color>", skin.GetStyle("NPCinfowindow"));
+				GUI.Label(new Rect(25,0+65*ypos,285,60),item.itemName + ", <color=#ffa500ff>" + connecter.playerCtrl.inventory.getItemPrice(item.itemID) + "g</color>", skin.GetStyle("NPCinfowindow"));
 				if(item.itemtypeID!=0){
 					GUI.DrawTexture(new Rect(20,0+65*ypos,55,55),connecter.playerCtrl.inventory.getItemIcon(item.itemtypeID));
 				}else{
@@ -494,7 +494,7 @@ public class Menucontroller : MonoBehaviour {
 				// Price is checked against money every frame. When money is short the label is
 				// redrawn in red and the Buy button is not drawn at all.
 				if(connecter.playerCtrl.money < connecter.playerCtrl.inventory.getItemPrice(item.itemID)){
-					GUI.Label(new Rect(25,0+65*ypos,285,60),string.Empty + item.itemName + ",<color=#800000ff> " + connecter.playerCtrl.inventory.getItemPrice(item.itemID) + "g</color>", skin.GetStyle("NPCinfowindow"));
+					GUI.Label(new Rect(25,0+65*ypos,285,60),item.itemName + ",<color=#800000ff> " + connecter.playerCtrl.inventory.getItemPrice(item.itemID) + "g</color>", skin.GetStyle("NPCinfowindow"));
 					GUI.Label(new Rect(25,0+65*ypos,285,60),string.Empty, skin.GetStyle("NPCinfowindow"));
 				}
 				// Money is lowered before the item is created. Items with a nonzero itemtypeID are
@@ -519,7 +519,7 @@ public class Menucontroller : MonoBehaviour {
 		if(showFriends){
 			GUI.Box(new Rect(Screen.width/2-200,Screen.height/2-280,400,512), string.Empty, skin.GetStyle("Defaultwindowbg"));
 			GUI.Label(new Rect(Screen.width/2-200,Screen.height/2-280+5,400,50), "Friends", skin.GetStyle("windowtitle"));
-			GUI.Label(new Rect(Screen.width/2-200,Screen.height/2-280+25,400,50), string.Empty+onlineFriends.Count + "/" + friendsList.Count + " online", skin.GetStyle("windowtitle"));
+			GUI.Label(new Rect(Screen.width/2-200,Screen.height/2-280+25,400,50), onlineFriends.Count + "/" + friendsList.Count + " online", skin.GetStyle("windowtitle"));
 			addFriendText = GUI.TextField(new Rect(Screen.width/2-200+10,Screen.height/2-280+160,200,35), addFriendText, 15);
 			if(GUI.Button(new Rect(Screen.width/2-200+210,Screen.height/2-280+160,90,35),"Add friend")){
 				// The name is added as typed, so an empty field adds an empty entry. The
@@ -539,7 +539,7 @@ public class Menucontroller : MonoBehaviour {
 				if(ypos%2==0){
 					GUI.Box(new Rect(10,10+25*ypos,300,25), string.Empty, skin.GetStyle("Transparentwhite"));
 				}
-				GUI.Label(new Rect(10,10+25*ypos,300,25), string.Empty + a);
+				GUI.Label(new Rect(10,10+25*ypos,300,25), "" + a);
 				if(onlineFriends.Contains(a)){
 					safeList.Add(a);
 					GUI.Label (new Rect(210,15+25*ypos,80,25),"Online", skin.GetStyle("Inventory_itemstatsgreen"));
@@ -588,7 +588,7 @@ public class Menucontroller : MonoBehaviour {
 					if((j-hangelista)%2==0){
 						GUI.Box(new Rect(10,10+25*j-25*hangelista,390,25), string.Empty, skin.GetStyle("Transparentwhite"));
 					}
-					GUI.Label(new Rect(10,10+25*j-25*hangelista,300,25), string.Empty + getQuestName(j));
+					GUI.Label(new Rect(10,10+25*j-25*hangelista,300,25), "" + getQuestName(j));
 					if(GUI.Button(new Rect(10,10+25*j-25*hangelista,300,25),string.Empty, skin.GetStyle("buttonnobg"))){selectedQuest = j;}
 				}else{
 					hangelista++;
@@ -600,7 +600,7 @@ public class Menucontroller : MonoBehaviour {
 			// -1 means no quest is picked. It is set in Start, and any other value must be a valid
 			// index into quests.
 			if(selectedQuest!=-1){
-				GUI.Label(new Rect(Screen.width/2-200,Screen.height/2-280+250,400,50), string.Empty + getQuestName(selectedQuest), skin.GetStyle("windowtitle"));
+				GUI.Label(new Rect(Screen.width/2-200,Screen.height/2-280+250,400,50), "" + getQuestName(selectedQuest), skin.GetStyle("windowtitle"));
 				scrollPosition2 = GUI.BeginScrollView(new Rect(Screen.width/2-200+10,Screen.height/2-200+220,380,190), scrollPosition2, new Rect(0,0,0,500));
 				string description = string.Empty;
 				// quests[id] holds the phase the quest has reached. The text lists every part from
@@ -608,7 +608,7 @@ public class Menucontroller : MonoBehaviour {
 				for(int i = quests[selectedQuest];i>0;i--){
 					description = description + "Part " + i + ":\n" + getQuestDescription(selectedQuest, i) + "\n\n";
 				}
-				GUI.Label(new Rect(10,0,340,500),string.Empty+description);
+				GUI.Label(new Rect(10,0,340,500),""+description);
 				GUI.EndScrollView();
 			}
 		}

@@ -314,7 +314,7 @@ public class Player : MonoBehaviour
 		
 		transform.position = new Vector3(-408.4600f, 10f, 27.06634f);
 		
-		tagCtrl.sendChatMessage(string.Empty + name + " hair: " + hairstyle);
+		tagCtrl.sendChatMessage(name + " hair: " + hairstyle);
 		
 		//player loads items here!
 		
@@ -792,11 +792,11 @@ public class Player : MonoBehaviour
 		if(GetComponent<NetworkView>().isMine && !modScreen.active){
 			
 			if(showNPCinfo){
-				GUI.Box(new Rect(Screen.width/2-64, 10, 128, 64), string.Empty+NPCinfo, skin.GetStyle("NPCinfowindow"));
+				GUI.Box(new Rect(Screen.width/2-64, 10, 128, 64), ""+NPCinfo, skin.GetStyle("NPCinfowindow"));
 			}
 			
 			if(showNPCoptions){
-				if(GUI.Button(new Rect(Screen.width/2, Screen.height/2, 118, 22), string.Empty+infoNpcController.getOptions(0))){
+				if(GUI.Button(new Rect(Screen.width/2, Screen.height/2, 118, 22), ""+infoNpcController.getOptions(0))){
 					infoNpcController.selectOption(0);
 					showNPCoptions = false;
 					showNPCinfo = false;
@@ -804,7 +804,7 @@ public class Player : MonoBehaviour
 				}
 				
 				if(infoNpcController.getOptions(1) != "-"){
-					if(GUI.Button(new Rect(Screen.width/2, Screen.height/2+25, 118, 22), string.Empty+infoNpcController.getOptions(1))){
+					if(GUI.Button(new Rect(Screen.width/2, Screen.height/2+25, 118, 22), ""+infoNpcController.getOptions(1))){
 						infoNpcController.selectOption(1);
 						showNPCoptions = false;
 						showNPCinfo = false;
@@ -823,7 +823,7 @@ public class Player : MonoBehaviour
 				
 				GUI.Label(new Rect(10,50,45,45), "Lv "+level, skin.GetStyle("SuperSmallText"));
 				
-				GUI.Label(new Rect(95,65,45,45), string.Empty+currentHealth, skin.GetStyle("SuperSmallText"));
+				GUI.Label(new Rect(95,65,45,45), ""+currentHealth, skin.GetStyle("SuperSmallText"));
 				GUI.Box(new Rect(86,102,6,-32*(currentHealth)/maxHealth),string.Empty, skin.GetStyle("Green"));
 				GUI.Box(new Rect(85,104,9,-36), string.Empty, skin.GetStyle("Healthbarwindow"));
 				
@@ -837,7 +837,7 @@ public class Player : MonoBehaviour
 				//teammate
 				GUI.Label(new Rect(10,0+Screen.height/2+50,45,45), "Lv "+teammate1.level, skin.GetStyle("SuperSmallText"));
 				
-				GUI.Label(new Rect(95,15+Screen.height/2+50,45,45), string.Empty+teammate1.currentHealth, skin.GetStyle("SuperSmallText"));
+				GUI.Label(new Rect(95,15+Screen.height/2+50,45,45), ""+teammate1.currentHealth, skin.GetStyle("SuperSmallText"));
 				GUI.Box(new Rect(86,52+Screen.height/2+50,6,-32*(teammate1.currentHealth)/teammate1.maxHealth),string.Empty, skin.GetStyle("Green"));
 				GUI.Box(new Rect(85,54+Screen.height/2+50,9,-36), string.Empty, skin.GetStyle("Healthbarwindow"));
 				
@@ -849,7 +849,7 @@ public class Player : MonoBehaviour
 				//opponent
 				GUI.Label(new Rect(10,0+Screen.height/2-50,45,45), "Lv "+opponent1.level, skin.GetStyle("SuperSmallText"));
 				
-				GUI.Label(new Rect(95,15+Screen.height/2-50,45,45), string.Empty+opponent1.currentHealth, skin.GetStyle("SuperSmallText"));
+				GUI.Label(new Rect(95,15+Screen.height/2-50,45,45), ""+opponent1.currentHealth, skin.GetStyle("SuperSmallText"));
 				GUI.Box(new Rect(86,52+Screen.height/2-50,6,-32*(opponent1.currentHealth)/opponent1.maxHealth),string.Empty, skin.GetStyle("Green"));
 				GUI.Box(new Rect(85,54+Screen.height/2-50,9,-36), string.Empty, skin.GetStyle("Healthbarwindow"));
 				
@@ -930,7 +930,7 @@ public class Player : MonoBehaviour
 					i++;
 				}
 				if(display){
-					GUI.Box(new Rect(Event.current.mousePosition.x,Event.current.mousePosition.y, 250,200), string.Empty+temp.itemName, skin.GetStyle("NPCinfowindow"));	
+					GUI.Box(new Rect(Event.current.mousePosition.x,Event.current.mousePosition.y, 250,200), ""+temp.itemName, skin.GetStyle("NPCinfowindow"));	
 					
 					GUI.Box(new Rect(Event.current.mousePosition.x+170,Event.current.mousePosition.y+40,65,65), string.Empty, skin.GetStyle("slot"));
 					GUI.DrawTexture(new Rect(Event.current.mousePosition.x+175,Event.current.mousePosition.y+45,55,55), inventory.getItemIcon(temp.itemtypeID));
@@ -1016,7 +1016,7 @@ public class Player : MonoBehaviour
 					i++;
 				}
 				if(display){
-					GUI.Box(new Rect(Event.current.mousePosition.x,Event.current.mousePosition.y, 250,200), string.Empty+temp.itemName, skin.GetStyle("NPCinfowindow"));	
+					GUI.Box(new Rect(Event.current.mousePosition.x,Event.current.mousePosition.y, 250,200), ""+temp.itemName, skin.GetStyle("NPCinfowindow"));	
 					
 					GUI.Box(new Rect(Event.current.mousePosition.x+170,Event.current.mousePosition.y+40,65,65), string.Empty, skin.GetStyle("slot"));
 					GUI.DrawTexture(new Rect(Event.current.mousePosition.x+175,Event.current.mousePosition.y+45,55,55), inventory.getItemIcon(temp.itemtypeID));
@@ -1275,23 +1275,23 @@ public class Player : MonoBehaviour
 				
 				if(slot1Cooldown>0){
 					GUI.DrawTexture(new Rect(moveslots_x,moveslots_y,56,(slot1CooldownCurrent/slot1Cooldown)*56), cooldownbackground);
-					GUI.Label(new Rect(moveslots_x,moveslots_y,56,56), string.Empty+slot1CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
+					GUI.Label(new Rect(moveslots_x,moveslots_y,56,56), slot1CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
 				}
 				if(slot2Cooldown>0){
 					GUI.DrawTexture(new Rect(moveslots_x+61,moveslots_y,56,(slot2CooldownCurrent/slot2Cooldown)*56), cooldownbackground);
-					GUI.Label(new Rect(moveslots_x+61,moveslots_y,56,56), string.Empty+slot2CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
+					GUI.Label(new Rect(moveslots_x+61,moveslots_y,56,56), slot2CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
 				}
 				if(slot3Cooldown>0){
 					GUI.DrawTexture(new Rect(moveslots_x+(61*2),moveslots_y,56,(slot3CooldownCurrent/slot3Cooldown)*56), cooldownbackground);
-					GUI.Label(new Rect(moveslots_x+(61*2),moveslots_y,56,56), string.Empty+slot3CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
+					GUI.Label(new Rect(moveslots_x+(61*2),moveslots_y,56,56), slot3CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
 				}
 				if(slot4Cooldown>0){
 					GUI.DrawTexture(new Rect(moveslots_x+(61*3),moveslots_y,56,(slot4CooldownCurrent/slot4Cooldown)*56), cooldownbackground);
-					GUI.Label(new Rect(moveslots_x+(61*3),moveslots_y,56,56), string.Empty+slot4CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
+					GUI.Label(new Rect(moveslots_x+(61*3),moveslots_y,56,56), slot4CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
 				}
 				if(slot5Cooldown>0){
 					GUI.DrawTexture(new Rect(moveslots_x+(61*4),moveslots_y,56,(slot5CooldownCurrent/slot5Cooldown)*56), cooldownbackground);
-					GUI.Label(new Rect(moveslots_x+(61*4),moveslots_y,56,56), string.Empty+slot5CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
+					GUI.Label(new Rect(moveslots_x+(61*4),moveslots_y,56,56), slot5CooldownCurrent.ToString("F"), skin.GetStyle("Cooldown"));
 				}
 				
 				GUI.DrawTexture(new Rect(Screen.width/2-32,Screen.height/2-47,64,64), crosshair);

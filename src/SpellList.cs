@@ -129,7 +129,7 @@ public void prepareWritingSpells(){
 string s = string.Empty;
 for (int i = 0; i < learnedSpells.Length; i++)
 	{
-	if(learnedSpells[i])s += string.Empty + i + ",";
+	if(learnedSpells[i])s += i + ",";
 	}
 	GetComponent<NetworkView>().RPC("writeLearnedSpells", RPCMode.Server, s, connecter.playerCtrl.playerName);
 }
