@@ -197,10 +197,9 @@ public class CameraController : MonoBehaviour
 			}
 			else {
 				this.transform.position = RotateValue + new Vector3(0, 2.9f, 0);
-				Vector3 xd = this.transform.position;
 
 				// Keeps the camera at least 2 units above the target's origin.
-				if (xd.y < target.transform.position.y + 2.0f) {
+				if (this.transform.position.y < target.transform.position.y + 2.0f) {
 				this.transform.position = new Vector3(this.transform.position.x, target.transform.position.y + 2.0f, this.transform.position.z);
 				}
 				

@@ -321,20 +321,20 @@ public class Menucontroller : MonoBehaviour {
 			connecter.playerCtrl.spellList.assistanceLevel++;
 			// Fill width is 96 px times progress through the current level. For example, a
 			// threshold of 100, a next level at 200 and 150 XP give 96*50/100 = 48 px. The
-			// division is integer, so the width is truncated before the float cast.
-			GUI.Box(new Rect(77,Screen.height-150+25,(float)(96 * (connecter.playerCtrl.spellList.assistanceXP - previousLevelxp)/(connecter.playerCtrl.spellList.getNextLevelXp("assistance")-previousLevelxp)),6),string.Empty,skin.GetStyle("Blue"));
+			// division is integer, so the width is truncated.
+			GUI.Box(new Rect(77,Screen.height-150+25,96 * (connecter.playerCtrl.spellList.assistanceXP - previousLevelxp)/(connecter.playerCtrl.spellList.getNextLevelXp("assistance")-previousLevelxp),6),string.Empty,skin.GetStyle("Blue"));
 			GUI.Box(new Rect(77,Screen.height-150+25,96,6),string.Empty,skin.GetStyle("XPbarglass"));
 			GUI.Box(new Rect(64,Screen.height-153+68,119,14),string.Empty,skin.GetStyle("XPbar"));
 			connecter.playerCtrl.spellList.protectionLevel--;
 			previousLevelxp = connecter.playerCtrl.spellList.getNextLevelXp("protection");
 			connecter.playerCtrl.spellList.protectionLevel++;
-			GUI.Box(new Rect(77,Screen.height-150+68,(float)(96 * (connecter.playerCtrl.spellList.protectionXP - previousLevelxp)/(connecter.playerCtrl.spellList.getNextLevelXp("protection")-previousLevelxp)),6),string.Empty,skin.GetStyle("Blue"));
+			GUI.Box(new Rect(77,Screen.height-150+68,96 * (connecter.playerCtrl.spellList.protectionXP - previousLevelxp)/(connecter.playerCtrl.spellList.getNextLevelXp("protection")-previousLevelxp),6),string.Empty,skin.GetStyle("Blue"));
 			GUI.Box(new Rect(77,Screen.height-150+68,96,6),string.Empty,skin.GetStyle("XPbarglass"));
 			GUI.Box(new Rect(64,Screen.height-153-18,119,14),string.Empty,skin.GetStyle("XPbar"));
 			connecter.playerCtrl.spellList.furyLevel--;
 			previousLevelxp = connecter.playerCtrl.spellList.getNextLevelXp("fury");
 			connecter.playerCtrl.spellList.furyLevel++;
-			GUI.Box(new Rect(77,Screen.height-150-18,(float)(96 * (connecter.playerCtrl.spellList.furyXP - previousLevelxp)/(connecter.playerCtrl.spellList.getNextLevelXp("fury")-previousLevelxp)),6),string.Empty,skin.GetStyle("Blue"));
+			GUI.Box(new Rect(77,Screen.height-150-18,96 * (connecter.playerCtrl.spellList.furyXP - previousLevelxp)/(connecter.playerCtrl.spellList.getNextLevelXp("fury")-previousLevelxp),6),string.Empty,skin.GetStyle("Blue"));
 			GUI.Box(new Rect(77,Screen.height-150-18,96,6),string.Empty,skin.GetStyle("XPbarglass"));
 			// The timer loses 0.2 per second, so a gain stays visible for about 5 seconds after
 			// addXp sets it to 1. The same value sets the popup's alpha and lifts it upward as it

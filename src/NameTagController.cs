@@ -73,9 +73,7 @@ public class NameTagController : MonoBehaviour {
 		}
 	}
 	public void sendChatMessage(string msg){
-		string temp = longString;
-		longString = msg+"\n";
-		longString += temp;
+		longString = msg+"\n"+longString;
 	}
 	void OnGUI(){
 		GUI.skin = skin;

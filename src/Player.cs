@@ -1226,10 +1226,10 @@ public class Player : MonoBehaviour
 				int moveslots_y = Screen.height - 85 + 15;
 				
 				//health bar
-				if((float)currentHealth/(float)maxHealth > 0.5f){
-					GUI.color = new Color(2f-(float)currentHealth/(float)maxHealth*2f, 1f, 0f, 1f);
+				if((float)currentHealth/maxHealth > 0.5f){
+					GUI.color = new Color(2f-(float)currentHealth/maxHealth*2f, 1f, 0f, 1f);
 				}else{
-					GUI.color = new Color(1f, (float)currentHealth/(float)maxHealth*2f, 0f, 1f);
+					GUI.color = new Color(1f, (float)currentHealth/maxHealth*2f, 0f, 1f);
 				}
 				GUI.Box(new Rect(Screen.width/2-250+110+5,Screen.height-85-35+5,270*currentHealth/maxHealth,12),string.Empty, skin.GetStyle("White"));
 				GUI.color = Color.white;
