@@ -146,11 +146,11 @@ public class BattleSetup : MonoBehaviour {
 				}
 			}
 			
-		   GameObject[] objectsArr2 = GameObject.FindGameObjectsWithTag("Firecavepillar");
+		   GameObject[] firecavePillars = GameObject.FindGameObjectsWithTag("Firecavepillar");
 			
 			int count = 0;
 			
-			foreach (GameObject g in objectsArr2)
+			foreach (GameObject g in firecavePillars)
 			{	 
 				firecavepillar cave = (firecavepillar)g.GetComponent (typeof (firecavepillar));
 				cave.GetComponent<NetworkView>().RPC("changeActive", RPCMode.All, 1, count);
@@ -279,15 +279,15 @@ public class BattleSetup : MonoBehaviour {
 			playerNames = new ArrayList();
 
 			// Pillars
-			GameObject[] objectsArr2 = GameObject.FindGameObjectsWithTag("Hellsmithpillar1v1");
+			GameObject[] hellsmithPillars = GameObject.FindGameObjectsWithTag("Hellsmithpillar1v1");
 			
-			foreach (GameObject g in objectsArr2) {	 
+			foreach (GameObject g in hellsmithPillars) {	 
 			g.GetComponent<NetworkView>().RPC("reset", RPCMode.All);
 			}
 			
-			GameObject[] objectsArr3 = GameObject.FindGameObjectsWithTag("Breakingfloor");
+			GameObject[] breakingFloors = GameObject.FindGameObjectsWithTag("Breakingfloor");
 			
-			foreach (GameObject g in objectsArr3) {
+			foreach (GameObject g in breakingFloors) {
 				
 				// Floor tiles get their collider back and physics turned off, and are lifted to a
 				// fixed height while keeping x and z.
@@ -305,9 +305,9 @@ public class BattleSetup : MonoBehaviour {
 			
 			// Firecaves
 			
-			GameObject[] objectsArr4 = GameObject.FindGameObjectsWithTag("Firecavepillar");
+			GameObject[] firecavePillars = GameObject.FindGameObjectsWithTag("Firecavepillar");
 			
-			foreach (GameObject g in objectsArr4) {	 
+			foreach (GameObject g in firecavePillars) {	 
 				firecavepillar cave = (firecavepillar)g.GetComponent (typeof (firecavepillar));	 
 				cave.GetComponent<NetworkView>().RPC("reset", RPCMode.All);
 			}

@@ -632,8 +632,8 @@ public class Inventory : MonoBehaviour {
 
 			if(showDropdown){
 				Debug.Log("shoginxD");
-				Rect testi = new Rect(dropdownPos.x-25,dropdownPos.y-25,55,90);
-				if(!testi.Contains(Event.current.mousePosition)){
+				Rect dropdownArea = new Rect(dropdownPos.x-25,dropdownPos.y-25,55,90);
+				if(!dropdownArea.Contains(Event.current.mousePosition)){
 					showDropdown = false;
 				}
 

@@ -368,7 +368,7 @@ public class MarketController : MonoBehaviour {
 							GUI.DrawTexture(new Rect(Event.current.mousePosition.x + 175, Event.current.mousePosition.y-adjustY + 45, 55f, 55f), connecter.playerCtrl.inventory.exceptionalHalo);
 						}
 						
-						int magafed = 0;
+						int currentStatLine = 0;
 						
 						if (infoItem.itemStatHealth != 0) {
 							
@@ -376,42 +376,42 @@ public class MarketController : MonoBehaviour {
 							          "+" + infoItem.itemStatHealth + " health", skin.GetStyle("Inventory_itemstatsgreen"));
 						}
 						
-						if (infoItem.itemStatHealth == 0) { magafed++; }
+						if (infoItem.itemStatHealth == 0) { currentStatLine++; }
 						
 						if (infoItem.itemStatDamage != 0) {
 							
-							GUI.Label(new Rect(Event.current.mousePosition.x + 10 , Event.current.mousePosition.y-adjustY + 60 - magafed*20, 256f, 30f),
+							GUI.Label(new Rect(Event.current.mousePosition.x + 10 , Event.current.mousePosition.y-adjustY + 60 - currentStatLine*20, 256f, 30f),
 							          "+" + infoItem.itemStatDamage + " damage", skin.GetStyle("Inventory_itemstatsgreen"));
 						}
 						
-						if (infoItem.itemStatDamage == 0) { magafed++; }
+						if (infoItem.itemStatDamage == 0) { currentStatLine++; }
 						
 						
 						
 						if (infoItem.itemStatMovementspeed != 0) {
 							
-							GUI.Label(new Rect(Event.current.mousePosition.x + 10 , Event.current.mousePosition.y-adjustY + 80 - magafed*20, 256f, 30f),
+							GUI.Label(new Rect(Event.current.mousePosition.x + 10 , Event.current.mousePosition.y-adjustY + 80 - currentStatLine*20, 256f, 30f),
 							          "+" + infoItem.itemStatMovementspeed + " movement speed", skin.GetStyle("Inventory_itemstatsgreen"));
 						}
 						
-						if (infoItem.itemStatMovementspeed == 0) { magafed++; }
+						if (infoItem.itemStatMovementspeed == 0) { currentStatLine++; }
 						
 						if (infoItem.itemStatCooldowns != 0) {
 							
-							GUI.Label(new Rect(Event.current.mousePosition.x + 10 , Event.current.mousePosition.y-adjustY + 100 - magafed*20, 256f, 30f),
+							GUI.Label(new Rect(Event.current.mousePosition.x + 10 , Event.current.mousePosition.y-adjustY + 100 - currentStatLine*20, 256f, 30f),
 							          "-" + infoItem.itemStatCooldowns + "% shorter cooldowns", skin.GetStyle("Inventory_itemstatsgreen"));
 						}
 						
-						if (infoItem.itemStatCooldowns == 0) { magafed++; }
+						if (infoItem.itemStatCooldowns == 0) { currentStatLine++; }
 						
 						
 						if (infoItem.itemStatStability != 0) {
 							
-							GUI.Label(new Rect(Event.current.mousePosition.x + 10 , Event.current.mousePosition.y-adjustY + 120 - magafed*20, 256f, 30f),
+							GUI.Label(new Rect(Event.current.mousePosition.x + 10 , Event.current.mousePosition.y-adjustY + 120 - currentStatLine*20, 256f, 30f),
 							          "+" + infoItem.itemStatStability + " stability", skin.GetStyle("Inventory_itemstatsgreen"));
 						}
 						
-						if (infoItem.itemStatStability == 0) { magafed++; }
+						if (infoItem.itemStatStability == 0) { currentStatLine++; }
 						
 						//END OF STAT INFO BOX
 					}

@@ -922,8 +922,8 @@ public class Player : MonoBehaviour
 					if(item.itemName.StartsWith("Exceptional")){
 						GUI.DrawTexture (new Rect(Screen.width/2-200+25+i*64-Mathf.Round(i/5)*320+10,Screen.height/2-280+250+64*Mathf.Round(i/5)+10,35,35), inventory.exceptionalHalo);
 					}
-					Rect test = new Rect(Screen.width/2-200+25+i*64-Mathf.Round(i/5)*320,Screen.height/2-280+250+64*Mathf.Round(i/5),55,55);
-					if (test.Contains(Event.current.mousePosition)){
+					Rect slotRect = new Rect(Screen.width/2-200+25+i*64-Mathf.Round(i/5)*320,Screen.height/2-280+250+64*Mathf.Round(i/5),55,55);
+					if (slotRect.Contains(Event.current.mousePosition)){
 						temp = item;
 						display = true;
 					}
@@ -1008,8 +1008,8 @@ public class Player : MonoBehaviour
 					if(item.itemName.StartsWith("Exceptional")){
 						GUI.DrawTexture (new Rect(Screen.width/2-200+25+i*64-Mathf.Round(i/5)*320+10,Screen.height/2-280+250+64*Mathf.Round(i/5)+10,35,35), inventory.exceptionalHalo);
 					}
-					Rect test = new Rect(Screen.width/2-200+25+i*64-Mathf.Round(i/5)*320,Screen.height/2-280+250+64*Mathf.Round(i/5),55,55);
-					if (test.Contains(Event.current.mousePosition)){
+					Rect slotRect = new Rect(Screen.width/2-200+25+i*64-Mathf.Round(i/5)*320,Screen.height/2-280+250+64*Mathf.Round(i/5),55,55);
+					if (slotRect.Contains(Event.current.mousePosition)){
 						temp = item;
 						display = true;
 					}
