@@ -1,4 +1,4 @@
-// Job 20: the portal battle with a second player and the Hellsmith.
+// The portal battle with a second player and the Hellsmith.
 using UnityEngine;
 using Xunit;
 

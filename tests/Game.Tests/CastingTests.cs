@@ -1,4 +1,4 @@
-// Jobs 9 and 10: the spell bar, casting, health and death.
+// The spell bar, casting, health and death.
 using System.Linq;
 using UnityEngine;
 using Xunit;

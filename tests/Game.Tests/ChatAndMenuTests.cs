@@ -1,4 +1,4 @@
-// Jobs 4 and 5: chat and the game menu.
+// Chat and the game menu.
 using System.IO;
 using System.Linq;
 using UnityEngine;

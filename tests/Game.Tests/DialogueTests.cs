@@ -1,4 +1,4 @@
-// Job 12: NPCs, dialogue and quests.
+// NPCs, dialogue and quests.
 using UnityEngine;
 using Xunit;
 

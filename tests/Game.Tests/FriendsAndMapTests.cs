@@ -1,4 +1,4 @@
-// Jobs 18 and 19: friends and maps.
+// Friends and maps.
 using System.Linq;
 using UnityEngine;
 using Xunit;

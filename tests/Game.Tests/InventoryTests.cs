@@ -1,4 +1,4 @@
-// Job 6: the inventory window.
+// The inventory window.
 using System.Linq;
 using UnityEngine;
 using Xunit;

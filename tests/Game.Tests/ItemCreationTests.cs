@@ -1,4 +1,4 @@
-// Job 7: item creation through ItemController on the started server.
+// Item creation through ItemController on the started server.
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 17: selling and buying through the market tab on the market stand.
+// Selling and buying through the market tab on the market stand.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 13-15: shops, the barber and the well.
+// Shops, the barber and the well.
 using System.IO;
 using System.Linq;
 using UnityEngine;

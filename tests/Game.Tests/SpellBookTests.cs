@@ -1,4 +1,4 @@
-// Jobs 8 and 11: the spell book, XP, the focus and the stats window.
+// The spell book, XP, the focus and the stats window.
 using System.Linq;
 using UnityEngine;
 using Xunit;

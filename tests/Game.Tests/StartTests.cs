@@ -1,4 +1,4 @@
-// Jobs 1-3: the intro, logging in, and saving and reloading a character.
+// The intro, logging in, and saving and reloading a character.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 16: the vase range and its challenges.
+// The vase range and its challenges.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 21-23: teleporters, the camera, and world effects and sounds.
+// Teleporters, the camera, and world effects and sounds.
 using System.Linq;
 using UnityEngine;
 using Xunit;
