@@ -114,7 +114,7 @@ public class MarketController : MonoBehaviour {
 							
 							if (offerclicked.Contains(Event.current.mousePosition)) {
 									//Was it hovered over?
-									if (this.buyingItem != null && !(this.buyingItem.itemName == string.Empty) && this.buyingItem.itemID == offer.itemId ) {
+									if (this.buyingItem != null && this.buyingItem.itemName != string.Empty && this.buyingItem.itemID == offer.itemId ) {
 										this.showInfo = true;
 										this.infoItem = this.buyingItem;
 									}
@@ -142,7 +142,7 @@ public class MarketController : MonoBehaviour {
 						
 						GUI.EndScrollView();
 						
-						if (this.buyingItem != null && !(this.buyingItem.itemName == string.Empty)) {
+						if (this.buyingItem != null && this.buyingItem.itemName != string.Empty) {
 
 							Debug.Log (this.buyingItem.itemName);
 							GUI.Label(new Rect(Screen.width/2-185+60, Screen.height/2 - 260+70,200,35), this.buyingItem.itemName, skin.GetStyle("wordtitle"));
@@ -304,7 +304,7 @@ public class MarketController : MonoBehaviour {
 							GUI.DrawTexture( new Rect(Screen.width/2-185+400,Screen.height/2-280, 30f,30f), this.connecter.menuCtrl.menuicons[0]);
 						}
 						
-						if (this.sellingItem != null && !(this.sellingItem.itemName == string.Empty)) {
+						if (this.sellingItem != null && this.sellingItem.itemName != string.Empty) {
 							GUI.Label(new Rect(Screen.width/2-185+60, Screen.height/2 - 260+70,200,35), this.sellingItem.itemName, skin.GetStyle("wordtitle"));
 							GUI.Box(new Rect(Screen.width/2-185, Screen.height/2 - 260 + 40, 55, 55), string.Empty, skin.GetStyle("slot"));
 							if (this.sellingItem.itemtypeID != 0) {
@@ -469,7 +469,7 @@ public class MarketController : MonoBehaviour {
 			offers.Clear();
 			
 			foreach (string file in lines) {
-				if (!file.StartsWith("-") && !(file == string.Empty) && number != 0) {
+				if (!file.StartsWith("-") && file != string.Empty && number != 0) {
 					//valid offer
 					Debug.Log("found offer:D  "+file);
 					string[] lineInfo = file.Split('-');
