@@ -179,9 +179,9 @@ public class ItemController : MonoBehaviour {
 	/// Linear search. Returns the first match, or null when there is none.
 	/// </summary>
 	public Item getItem(int id){
-		foreach(Item thao in normalItems){
-			if (thao.itemID==id){
-				return thao;
+		foreach(Item item in normalItems){
+			if (item.itemID==id){
+				return item;
 			}
 		}
 		return null;
